@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using PELTELOR.ElreVia;
+using PELTELOR.ElreVia.DeviceObject;
+using PELTELOR.ElreVia.EdsDeviceDescriptionConverter.Properties;
+using PELTELOR.ElreVia.EdsFiles;
+using PELTELOR.ElreVia.LogUtility;
+using PELTELOR.ElreVia.DeviceObject.DeviceDescriptionBuilder;
+using PELTELOR.ElreVia.Engine;
+using PELTELOR.ElreVia.Core.Objects;
+using PELTELOR.ElreVia.DeviceObject.DeviceIdentification;
+
+namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
+{
+    public partial class CANopenImporter : IDeviceDescriptionConverter3
+    {
+        #region private member methods
+        /// <summary>
+        /// Picks the icon and picture for an imported device from files sharing the description
+        /// file's base name in its folder. Both outputs are null when nothing fits, and the picture
+        /// falls back to the icon.
+        /// </summary>
+        private static void SetDeviceIcons(IBuilder2 builder, String stStreamName, CanEdsFile edsFile, bool bSafety, out IBuilderFileRef filerefImage, out IBuilderFileRef filerefIcon)
+        {
+            filerefImage = null;
+            filerefIcon  = null;
+
+            // Matches any extension, so the description file itself is found too and is skipped in
+            // the loop below.
+            var SearchPattern     = edsFile.GetFileNameWithoutSuffix() + ".*";
+            var AssociatedFileIds = Directory.EnumerateFiles(Path.GetDirectoryName(stStreamName), SearchPattern, SearchOption.TopDirectoryOnly);
+
+            // A safety device always gets the built-in safety symbol, and any .ico beside the file
+            // is then ignored.
+            if(bSafety == true)
+            {
+                try
+                {
+                    var stSafetyFile = CANopenHelper.CreateDeviceIconFile(GenericStrings.Safety, "Safety.ico");
+                    filerefIcon      = CANopenHelper.BuildDeviceIcon(builder, stSafetyFile, false, true);
+                }
+                catch 
+                { }
+            }
+
+            foreach(var AssociatedFileId in AssociatedFileIds)
+            {
+                var FileExtension = Path.GetExtension(AssociatedFileId);
+
+                if(FileExtension.ToUpperInvariant().Equals(".EDS") || FileExtension.ToUpperInvariant().Equals(".DCF"))
+                {
+                    continue;
+                }
+                else if(Helper.IsImage(AssociatedFileId))
+                {
+                    if(FileExtension.ToUpperInvariant().Equals(".ICO"))
+                    {
+                        if(bSafety == false)
+                        {
+                           filerefIcon = ((IBuilder)builder).AddFileRef(null, "local", CANOpenConstants.FILEID_DEVICEICON, Path.GetFileName(AssociatedFileId));
+                        }
+                    }
+                    else if(filerefImage == null)
+                    {
+                        filerefImage = ((IBuilder)builder).AddFileRef(null, "local", CANOpenConstants.FILEID_DEVICEIMAGE, Path.GetFileName(AssociatedFileId));
+                    }
+                }
+
+                // Stop once both references are set; without a safety symbol, later .ico files
+                // would otherwise replace the icon.
+                if((filerefIcon != null) && (filerefImage != null))
+                {
+                    break;
+                }
+            }
+
+            if(filerefImage == null)
+            {
+                filerefImage = filerefIcon;
+            }
+        }
+        #endregion
+    }
+}
