@@ -1,0 +1,1 @@
+namespace PELTELOR.ElreVia { internal static class Placeholder { } }
