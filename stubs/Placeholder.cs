@@ -1,1 +1,0 @@
-namespace PELTELOR.ElreVia { internal static class Placeholder { } }
