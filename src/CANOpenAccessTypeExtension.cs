@@ -13,15 +13,15 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
         {
             switch (access)
             {
-                case AccessType.ACCESS_TYPE_R:
+                case AccessType.ReadOnly:
                     {
                         return AccessRight.Read;
                     }
-                case AccessType.ACCESS_TYPE_W:
+                case AccessType.WriteOnly:
                     {
                         return AccessRight.Write;
                     }
-                case AccessType.ACCESS_TYPE_CONST:
+                case AccessType.Constant:
                     {
                         return AccessRight.Read;
                     }

@@ -195,7 +195,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
 
                             // Constant and undefined-access entries are never exported because
                             // they are not configurable.
-                            if ((accessType != AccessType.CONST) && (accessType != AccessType.UNDEF))
+                            if ((accessType != AccessType.Constant) && (accessType != AccessType.Undefined))
                             {
                                 if (DCFParameterValueAvailable(edsFile, (int)index, (int)position))
                                     list.Add(index.ToString("x") + "sub" + position.ToString("x"));
@@ -207,7 +207,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                         // A subindex of -1 addresses a simple object that has no subindexes.
                         AccessType accessType = edsFile.GetAccessType((int)index, -1);
 
-                        if ((accessType != AccessType.CONST) && (accessType != AccessType.UNDEF))
+                        if ((accessType != AccessType.Constant) && (accessType != AccessType.Undefined))
                         {
                             if (DCFParameterValueAvailable(edsFile, (int)index, -1))
                                 list.Add(index.ToString("x"));
@@ -250,7 +250,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                     {
                                         AccessType accessType = edsFile.GetAccessType((int)index, (int)position);
 
-                                        if ((accessType != AccessType.CONST) && (accessType != AccessType.UNDEF))
+                                        if ((accessType != AccessType.Constant) && (accessType != AccessType.Undefined))
                                         {
                                             if (DCFParameterValueAvailable(edsFile, (int)index, (int)position))
                                                 list.Add(index.ToString("x") + "sub" + position.ToString("x"));
@@ -260,7 +260,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                 else
                                 {
                                     AccessType accessType = edsFile.GetAccessType((int)index, -1);
-                                    if ((accessType != AccessType.CONST) && (accessType != AccessType.UNDEF))
+                                    if ((accessType != AccessType.Constant) && (accessType != AccessType.Undefined))
                                     {
                                         if (DCFParameterValueAvailable(edsFile, (int)index, -1))
                                             list.Add(index.ToString("x"));

@@ -233,9 +233,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                 strValue = "FALSE";
             }
             builderValueType.AddElementValue(CANOpenConstants.CAN_SUPPORTED_SYNC_SUPPORTED, strValue);
-            // This tests the TIME 29-bit COB-ID flag for the SYNC 29-bit element, so both elements
-            // get the same value.
-            if ((edsFile.SupportedFunctions & EdsFiles.eSupportedFunctions.TIME29BITCOBID) == EdsFiles.eSupportedFunctions.TIME29BITCOBID)
+            if ((edsFile.SupportedFunctions & EdsFiles.eSupportedFunctions.SYNC29BITCOBID) == EdsFiles.eSupportedFunctions.SYNC29BITCOBID)
             {
                 strValue = "TRUE";
             }
@@ -1482,7 +1480,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             listSDOUserSlave = CANopenHelper.GetUserSDO(true, listToolSection);
             listSDOUserMaster = CANopenHelper.GetUserSDO(false, listToolSection);
 
-            if (edsFile.IsCANopenDCF)
+            if (edsFile.IsCANopenDCF && EDSConverterCustomization.IsDCFSupported)
             {
                 // For a DCF, the device SDOs exclude any entry already listed as a user SDO, so it
                 // is not sent twice.
@@ -1575,7 +1573,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                             AccessType atCurrSDOInfo = edsFile.GetAccessType(iSDOIndex, iSDOSubIndex);
 
                             // Constant objects are never written by SDO.
-                            if (atCurrSDOInfo != AccessType.Const && atCurrSDOInfo != AccessType.Constant)
+                            if (atCurrSDOInfo != AccessType.Constant)
                             {
                                 string sSDOValue = edsFile.GetValue(iSDOIndex, iSDOSubIndex).ToLowerInvariant();
                                 string sObjectName = edsFile.GetObjectName(iSDOIndex, iSDOSubIndex);
@@ -1594,20 +1592,20 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                     int iBitSize = 0;
                                     switch (iObjectDataTypeIndex)
                                     {
-                                        case (int)CANOpenConstants.DataType.BOOLEAN:
+                                        case (int)eEdsDataTypeIndex.BOOLEAN:
                                             iBitSize = 1;
                                             break;
-                                        case (int)CANOpenConstants.DataType.INTEGER8:
-                                        case (int)CANOpenConstants.DataType.UNSIGNED8:
+                                        case (int)eEdsDataTypeIndex.INTEGER8:
+                                        case (int)eEdsDataTypeIndex.UNSIGNED8:
                                             iBitSize = 8;
                                             break;
-                                        case (int)CANOpenConstants.DataType.INTEGER16:
-                                        case (int)CANOpenConstants.DataType.UNSIGNED16:
+                                        case (int)eEdsDataTypeIndex.INTEGER16:
+                                        case (int)eEdsDataTypeIndex.UNSIGNED16:
                                             iBitSize = 16;
                                             break;
-                                        case (int)CANOpenConstants.DataType.INTEGER32:
-                                        case (int)CANOpenConstants.DataType.UNSIGNED32:
-                                        case (int)CANOpenConstants.DataType.REAL32:
+                                        case (int)eEdsDataTypeIndex.INTEGER32:
+                                        case (int)eEdsDataTypeIndex.UNSIGNED32:
+                                        case (int)eEdsDataTypeIndex.REAL32:
                                             iBitSize = 32;
                                             break;
 
@@ -1641,7 +1639,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                         // A REAL value goes into a separate std:REAL parameter at
                                         // +0x10000 and the struct value stays 0. A comma is
                                         // replaced by a dot as the decimal separator.
-                                        if (iObjectDataTypeIndex == (int) CANOpenConstants.DataType.REAL32)
+                                        if (iObjectDataTypeIndex == (int) eEdsDataTypeIndex.REAL32)
                                         {
                                             builderValueType.AddElementValue(CANOpenConstants.CAN_PARAMETER_SDO_VALUE, "0");
                                             IBuilderValueType builderValueType2 = builder.CreateValueType2("std:REAL");
@@ -1651,8 +1649,8 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                         }
                                         else
                                         {
-                                            if (iObjectDataTypeIndex == (int) CANOpenConstants.DataType.INTEGER8 || iObjectDataTypeIndex == (int) CANOpenConstants.DataType.INTEGER16 ||
-                                                iObjectDataTypeIndex == (int) CANOpenConstants.DataType.INTEGER32)
+                                            if (iObjectDataTypeIndex == (int) eEdsDataTypeIndex.INTEGER8 || iObjectDataTypeIndex == (int) eEdsDataTypeIndex.INTEGER16 ||
+                                                iObjectDataTypeIndex == (int) eEdsDataTypeIndex.INTEGER32)
                                             {
                                                 bSigned = true;
                                                 // Decimal signed values are stored as their 32-bit

@@ -2,13 +2,8 @@ using System;
 using System.IO;
 using PELTELOR.ElreVia;
 using PELTELOR.ElreVia.DeviceObject;
-using PELTELOR.ElreVia.EdsDeviceDescriptionConverter.Properties;
 using PELTELOR.ElreVia.EdsFiles;
-using PELTELOR.ElreVia.LogUtility;
 using PELTELOR.ElreVia.DeviceObject.DeviceDescriptionBuilder;
-using PELTELOR.ElreVia.Engine;
-using PELTELOR.ElreVia.Core.Objects;
-using PELTELOR.ElreVia.DeviceObject.DeviceIdentification;
 
 namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
 {

@@ -1,8 +1,7 @@
 using System;
 using PELTELOR.ElreVia.DeviceObject;
 using PELTELOR.ElreVia.DeviceObject.DeviceDescriptionBuilder;
-using CanEdsFile;
-using PELTELOR.ElreVia.Engine;
+using PELTELOR.ElreVia.EdsFiles;
 
 namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
 {

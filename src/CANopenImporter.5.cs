@@ -469,7 +469,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
         /// </summary>
         private IBuilderParameter AddParameter(IBuilder7 builder, int parameterid, IBuilderParameterSection ParameterSection, string DefaultValue, string stDataType, string stLanguage, string stIdentifier, string stValue, bool Download, bool Functional, AccessType access)
         {
-            IBuilderValueType Value = builder.CreateValueType2(parameterid.ToString());
+            IBuilderValueType Value = builder.CreateValueType2(stDataType);
             Value.SetDefaultValue(DefaultValue);
             IBuilderParameter parRes = ParameterSection.AddParameter(parameterid, stDataType, builder.AddStringRef(stLanguage, stIdentifier, stValue), Value);
             if (Functional)

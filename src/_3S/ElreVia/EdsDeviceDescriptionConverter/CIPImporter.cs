@@ -6,14 +6,13 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Collections;
 
-using _3S.ElreVia.Utilities;
-using _3S.ElreVia.DeviceIdentification;
-using _3S.ElreVia.DeviceObject;
-using _3S.ElreVia.DeviceObject.DeviceDescriptionBuilder;
-using _3S.ElreVia.CanEdsFile;
-using _3S.ElreVia.IniFiles;
+using PELTELOR.ElreVia.Utilities;
+using PELTELOR.ElreVia.DeviceObject;
+using PELTELOR.ElreVia.DeviceObject.DeviceDescriptionBuilder;
+using PELTELOR.ElreVia.EdsFiles;
+using PELTELOR.ElreVia.IniFiles;
 
-namespace _3S.ElreVia.EdsDeviceDescriptionConverter
+namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
 {
 	public class CIPImporter : IDeviceDescriptionConverter3, IDeviceDescriptionConverter2, IDeviceDescriptionConverter, IDeviceDescriptionConverterMessages
 	{
@@ -680,12 +679,12 @@ namespace _3S.ElreVia.EdsDeviceDescriptionConverter
                             {
                                 Color c = orignalBmp.GetPixel(i, j);
                                 // Pixels of pure magenta (R 255, G 0, B 255, any alpha) are
-                                // replaced with a colour built from Color.Transparent, and every
+                                // replaced with Color.Transparent (alpha 0), and every
                                 // other pixel is copied as is. The copy is always 32bpp ARGB,
                                 // whatever the source pixel format.
                                 if (c.R == 255 && c.B == 255 && c.G == 0)
                                 {
-                                    bmp.SetPixel(i, j, Color.FromArgb(255, System.Drawing.Color.Transparent));
+                                    bmp.SetPixel(i, j, System.Drawing.Color.Transparent);
                                 }
                                 else
                                 {
@@ -852,7 +851,7 @@ namespace _3S.ElreVia.EdsDeviceDescriptionConverter
                 newParam2.SetAttributeDownload(true);
                 newParam2.SetAttributeFunctional(false);
                 ((IBuilderAddCustomType)newParam2).AddCustomType("");
-                newParam2.SetAttributeDiag(DiagType.First);
+                newParam2.SetAttributeDiag(DiagType.DiagMessage);
 
                 IBuilderStringRef refParam3 = _builder.AddStringRef(null, "DiagAck", "Diag Acknowledge");
                 varParam1 = _builder.CreateValueType(PREFIX_STD_BOOL);
@@ -863,7 +862,7 @@ namespace _3S.ElreVia.EdsDeviceDescriptionConverter
                 newParam3.SetAttributeDownload(true);
                 newParam3.SetAttributeFunctional(false);
                 ((IBuilderAddCustomType)newParam3).AddCustomType("");
-                newParam3.SetAttributeDiag(DiagType.Ack);
+                newParam3.SetAttributeDiag(DiagType.DiagAck);
                 ((IBuilderSetDescription)newParam3).SetDescription(refParam3);
             }
 
