@@ -134,7 +134,7 @@ public class CANopenImporterTests
     public void Job7_ReImportsADescriptionOfAnOlderPlugin()
     {
         string stPath = Host.Sample("pump.eds");
-        StoredDeviceDescription stored = Stored(Host.Import(stPath).Descriptions[0], "4.0.0.0", null, false);
+        StoredDeviceDescription stored = Host.Stored(Host.Import(stPath).Descriptions[0], "4.0.0.0", null);
         CANopenImporter converter = new CANopenImporter();
 
         Assert.Equal(new uint[] { 18, 19, 21 }, converter.ResponsibleDeviceTypes);
@@ -266,7 +266,7 @@ public class CANopenImporterTests
     [InlineData("4.0.0.0", null, true, false)]                   // a DTM device
     public void CheckUpdateImportFileAsksForOlderCANopenImportsOnly(string stPlugin, string stVersion, bool bDtm, bool bExpected)
     {
-        StoredDeviceDescription stored = Stored(Host.Import(Host.Sample("pump.eds")).Descriptions[0], stPlugin, stVersion, bDtm);
+        StoredDeviceDescription stored = Host.Stored(Host.Import(Host.Sample("pump.eds")).Descriptions[0], stPlugin, stVersion, bDtm);
 
         Assert.Equal(bExpected, new CANopenImporter().CheckUpdateImportFile(stored.ImportPluginVersion, stored));
     }
@@ -294,27 +294,6 @@ public class CANopenImporterTests
             }
             return stText;
         });
-    }
-
-    /// <summary>A written description read back as the host stores it, with its plug-in version, version text and DTM mark changed.</summary>
-    private static StoredDeviceDescription Stored(XDocument written, string stPlugin, string stVersion, bool bDtm)
-    {
-        XDocument d = new XDocument(written);
-        d.Root.SetAttributeValue("importPluginVersion", stPlugin);
-        if (stVersion != null)
-        {
-            d.Descendants("Version").Single().Value = stVersion;
-        }
-        if (bDtm)
-        {
-            d.Root.Add(new XElement("FunctionalAttribute", new XAttribute("name", "dtmProgID"), new XAttribute("value", "x")));
-        }
-        using (MemoryStream stream = new MemoryStream())
-        {
-            d.Save(stream);
-            stream.Position = 0;
-            return new StoredDeviceDescription(stream);
-        }
     }
 
     private static string Default(XDocument d, long lParameterId)

@@ -96,7 +96,7 @@ public class CIPImporterTests
         string stPath = Host.Sample("valve.eds");
         ImportResult r = Host.Import(stPath);
         r.Converter.CleanUp();
-        StoredDeviceDescription stored = Stored(r.Descriptions[0], "3.5.16.0", null);
+        StoredDeviceDescription stored = Host.Stored(r.Descriptions[0], "3.5.16.0", null);
         IDeviceDescriptionConverter3 converter = new IDeviceDescriptionConverter3[] { new CANopenImporter(), new CIPImporter() }
             .First(c => c.ResponsibleDeviceTypes.Contains((uint)stored.DeviceIdentification.Type));
         Assert.IsType<CIPImporter>(converter);
@@ -133,7 +133,7 @@ public class CIPImporterTests
         ImportResult r = Host.Import(Host.Sample(stSample));
         r.Converter.CleanUp();
         Assert.Equal(stCurrent, (string)r.Descriptions[0].Root.Attribute("importPluginVersion"));
-        StoredDeviceDescription stored = Stored(r.Descriptions[0], stStoredVersion, stIdVersion);
+        StoredDeviceDescription stored = Host.Stored(r.Descriptions[0], stStoredVersion, stIdVersion);
         Assert.Equal(new Version(stCurrent), r.Converter.GetImportPluginVersion(stored));
         Assert.Equal(bUpdate, r.Converter.CheckUpdateImportFile(stored.ImportPluginVersion, stored));
     }
@@ -223,25 +223,5 @@ public class CIPImporterTests
     {
         int iStart = stText.IndexOf(stKey + " =");
         return stText.Remove(iStart, stText.IndexOf(';', iStart) + 1 - iStart);
-    }
-
-    /// <summary>The description as the host stores it, with the plug-in and identification versions changed where given.</summary>
-    private static StoredDeviceDescription Stored(XDocument d, string stPluginVersion, string stIdVersion)
-    {
-        XDocument copy = new XDocument(d);
-        if (stPluginVersion != null)
-        {
-            copy.Root.SetAttributeValue("importPluginVersion", stPluginVersion);
-        }
-        if (stIdVersion != null)
-        {
-            copy.Descendants("DeviceIdentification").Single().SetElementValue("Version", stIdVersion);
-        }
-        using (MemoryStream stream = new MemoryStream())
-        {
-            copy.Save(stream);
-            stream.Position = 0;
-            return new StoredDeviceDescription(stream);
-        }
     }
 }

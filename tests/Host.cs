@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using PELTELOR.ElreVia.Core;
+using PELTELOR.ElreVia.DeviceObject;
 using PELTELOR.ElreVia.DeviceObject.DeviceDescriptionBuilder;
 using PELTELOR.ElreVia.EdsDeviceDescriptionConverter;
 using Xunit;
@@ -93,5 +94,32 @@ internal static class Host
     public static string Element(XElement parent, string stName)
     {
         return parent.Descendants("Element").FirstOrDefault(e => (string)e.Attribute("name") == stName)?.Value;
+    }
+
+    /// <summary>
+    /// A written description read back as the host stores it, with the plug-in version, the
+    /// identification version and a DTM mark changed where given (null leaves it as written).
+    /// </summary>
+    public static StoredDeviceDescription Stored(XDocument written, string stPluginVersion, string stIdVersion, bool bDtm = false)
+    {
+        XDocument copy = new XDocument(written);
+        if (stPluginVersion != null)
+        {
+            copy.Root.SetAttributeValue("importPluginVersion", stPluginVersion);
+        }
+        if (stIdVersion != null)
+        {
+            copy.Descendants("DeviceIdentification").Single().SetElementValue("Version", stIdVersion);
+        }
+        if (bDtm)
+        {
+            copy.Root.Add(new XElement("FunctionalAttribute", new XAttribute("name", "dtmProgID"), new XAttribute("value", "x")));
+        }
+        using (MemoryStream stream = new MemoryStream())
+        {
+            copy.Save(stream);
+            stream.Position = 0;
+            return new StoredDeviceDescription(stream);
+        }
     }
 }
