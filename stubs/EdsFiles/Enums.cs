@@ -16,7 +16,7 @@ namespace PELTELOR.ElreVia.EdsFiles
         Undefined
     }
 
-    /// <summary>CiA 301 data type codes (the EDS DataType value).</summary>
+    /// <summary>CiA 301 data type codes (the EDS DataType value) that the plug-in names.</summary>
     public enum eEdsDataTypeIndex
     {
         BOOLEAN = 0x01,
@@ -27,12 +27,8 @@ namespace PELTELOR.ElreVia.EdsFiles
         UNSIGNED16 = 0x06,
         UNSIGNED32 = 0x07,
         REAL32 = 0x08,
-        VISIBLE_STRING = 0x09,
-        OCTET_STRING = 0x0A,
-        UNICODE_STRING = 0x0B,
         TIME_OF_DAY = 0x0C,
         TIME_DIFFERENCE = 0x0D,
-        DOMAIN = 0x0F,
         INTEGER24 = 0x10,
         REAL64 = 0x11,
         INTEGER40 = 0x12,
