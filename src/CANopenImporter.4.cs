@@ -31,7 +31,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
       sdoParameterStruct.AddComponent(CANOpenConstants.CAN_PARAMETER_SDO_INDEX, stringRef, null, builderSTRINGREF);
 
       stringRef = "std:USINT";
-      builderSTRINGREF = builder.AddStringRef(null, CANOpenConstants.CAN_PARAMETER_PDO_SUBINDEX, CANOpenConstants.CAN_PARAMETER_PDO_SUBINDEX);
+      builderSTRINGREF = builder.AddStringRef(null, CANOpenConstants.CAN_PARAMETER_SDO_SUBINDEX, CANOpenConstants.CAN_PARAMETER_SDO_SUBINDEX);
       // The subindex is a USINT and so covers 0 to 255, the full subindex range of one dictionary
       // entry.
       sdoParameterStruct.AddComponent(CANOpenConstants.CAN_PARAMETER_SDO_SUBINDEX, stringRef, null, builderSTRINGREF);

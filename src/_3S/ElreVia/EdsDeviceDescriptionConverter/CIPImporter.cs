@@ -697,6 +697,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                         {
                             Icon imgico = GraphicsHelper.IconFromBitmap(bmp);
                             imgico.Save(msi);
+                            imgico.Dispose();
                             var rawBytes = msi.GetBuffer();
                             // Offset 9 of an ICO file is the reserved byte of the first directory
                             // entry: a 6-byte header comes first, then width, height, colour count
@@ -718,7 +719,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                 try
                                 {
                                     stream = (AuthFileStream)AuthFile.Open(dev.stIconFile, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
-                                    stream.Write(rawBytes, 0, rawBytes.Length);
+                                    stream.Write(rawBytes, 0, (int)msi.Length);
                                 }
                                 finally
                                 {
