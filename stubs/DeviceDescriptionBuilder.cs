@@ -1,5 +1,5 @@
 // Stand-in for the host's device description builder: records every builder call and writes the
-// whole description as XML (vocabulary in shared/PROJECT.md, "Device description XML").
+// whole description as XML, in a plain vocabulary taken from the builder calls.
 // Parts that can still change after they are handed on (value types and what holds them) are kept
 // as objects and rendered when BuildDeviceDescription runs; the others are kept as XML right away.
 using System;

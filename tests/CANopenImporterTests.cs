@@ -10,13 +10,13 @@ using PELTELOR.ElreVia.EdsDeviceDescriptionConverter;
 using PELTELOR.ElreVia.EdsFiles;
 using Xunit;
 
-/// <summary>The CANopen converter's jobs (PROJECT.md 1-8), then the rules they rest on.</summary>
+/// <summary>CANopenImporter's imports and re-imports as the host drives them, then the rules they rest on.</summary>
 public class CANopenImporterTests
 {
-    // ---- one test per job ----
+    // ---- imports and re-imports ----
 
     [Fact]
-    public void Job1_EdsBuildsOneDescription()
+    public void EdsBuildsOneDescription()
     {
         string stPath = Host.Variant("pump.eds", t => t);
         File.WriteAllText(Path.ChangeExtension(stPath, ".ico"), "");
@@ -54,7 +54,7 @@ public class CANopenImporterTests
     }
 
     [Fact]
-    public void Job2_DcfGivesNodeIdBaudRateAndChangedValuesAsSdos()
+    public void DcfGivesNodeIdBaudRateAndChangedValuesAsSdos()
     {
         // Without the tool section's SDO for 0x2002 the DCF's own list gives it.
         XDocument d = Host.Import(Edit("pump_node5.dcf", "Tool1", "SendBefore", "0")).Descriptions.Single();
@@ -67,7 +67,7 @@ public class CANopenImporterTests
     }
 
     [Fact]
-    public void Job3_ManagerDcfIsRefused()
+    public void ManagerDcfIsRefused()
     {
         ImportResult result = Host.Import(Edit("pump_node5.dcf", "DeviceComissioning", "CANopenManager", "1"));
 
@@ -78,7 +78,7 @@ public class CANopenImporterTests
     }
 
     [Fact]
-    public void Job4_SafetyEdsGivesASecondSafetyDescription()
+    public void SafetyEdsGivesASecondSafetyDescription()
     {
         ImportResult result = Host.Import(Host.Sample("curtain.eds"));
 
@@ -91,7 +91,7 @@ public class CANopenImporterTests
     }
 
     [Fact]
-    public void Job4_ModularSafetyDeviceGetsTheErrorInstead()
+    public void ModularSafetyDeviceGetsTheErrorInstead()
     {
         ImportResult result = Host.Import(Edit("curtain.eds", "SupportedModules", "NrOfEntries", "1", "M1ModuleInfo", "ProductName", "M"));
 
@@ -101,7 +101,7 @@ public class CANopenImporterTests
     }
 
     [Fact]
-    public void Job5_ModularEdsGivesModuleConnectorAndModuleDevices()
+    public void ModularEdsGivesModuleConnectorAndModuleDevices()
     {
         XDocument d = Host.Import(Host.Sample("coupler.eds")).Descriptions.Single();
         const string stInterface = "CANopen.Module.16#0000012F_16#00000052.Revision=16#00010003";
@@ -120,7 +120,7 @@ public class CANopenImporterTests
     [Theory]
     [InlineData(null, 4)]   // missing: "no number" and "number is 0" each
     [InlineData("0", 2)]
-    public void Job6_MissingOrZeroVendorAndProductWarnButImport(string stValue, int iWarnings)
+    public void MissingOrZeroVendorAndProductWarnButImport(string stValue, int iWarnings)
     {
         ImportResult result = Host.Import(Edit("pump.eds", "DeviceInfo", "VendorNumber", stValue, "DeviceInfo", "ProductNumber", stValue));
 
@@ -131,7 +131,7 @@ public class CANopenImporterTests
     }
 
     [Fact]
-    public void Job7_ReImportsADescriptionOfAnOlderPlugin()
+    public void ReImportsADescriptionOfAnOlderPlugin()
     {
         string stPath = Host.Sample("pump.eds");
         StoredDeviceDescription stored = Host.Stored(Host.Import(stPath).Descriptions[0], "4.0.0.0", null);
@@ -167,7 +167,7 @@ public class CANopenImporterTests
 
     [Theory]
     [MemberData(nameof(Switches))]
-    public void Job8_EachCustomizationSwitchChangesItsOutput(string stSetting, Func<XDocument, string> probe, string stByDefault, string stSwitched)
+    public void EachCustomizationSwitchChangesItsOutput(string stSetting, Func<XDocument, string> probe, string stByDefault, string stSwitched)
     {
         string stPath = Edit("pump_node5.dcf", "Tool1", "SendBefore", "0");
 
@@ -175,7 +175,7 @@ public class CANopenImporterTests
         Assert.Equal(stSwitched, probe(Host.Import(stPath, stSetting).Descriptions.Single()));
     }
 
-    // ---- the rules the jobs rest on ----
+    // ---- the rules they rest on ----
 
     [Theory]
     [InlineData("pump.eds", 0x1401000, "1401sub1", null, "'16#80000300'", "16#80000300", true)]   // absolute, disabled

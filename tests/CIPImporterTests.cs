@@ -9,13 +9,13 @@ using PELTELOR.ElreVia.DeviceObject.DeviceDescriptionBuilder;
 using PELTELOR.ElreVia.EdsDeviceDescriptionConverter;
 using Xunit;
 
-/// <summary>The CIP jobs (9-12) through CIPImporter as the host drives it, then the rules they rest on.</summary>
+/// <summary>CIPImporter's imports, refusals and re-imports as the host drives them, then the rules they rest on.</summary>
 public class CIPImporterTests
 {
     private const string Modular = "\n[Modular]\n        Width = 1;\n        Rack1 = 1234, 0x6C, 7, 1, 1, 2, 3, 4;\n";
 
     [Fact]
-    public void Job9_EtherNetIP_target_with_identity_keying_sections_and_temp_icon()
+    public void EtherNetIP_target_with_identity_keying_sections_and_temp_icon()
     {
         ImportResult r = Host.Import(Host.Sample("valve.eds"));
         XDocument d = Assert.Single(r.Descriptions);
@@ -45,7 +45,7 @@ public class CIPImporterTests
     }
 
     [Fact]
-    public void Job10_DeviceNet_target_type_49()
+    public void DeviceNet_target_type_49()
     {
         ImportResult r = Host.Import(Host.Sample("sensor.eds"));
         XDocument d = Assert.Single(r.Descriptions);
@@ -68,7 +68,7 @@ public class CIPImporterTests
     [InlineData("controlnet", "UnkownCIPDeviceClass")]
     [InlineData("unreadable", "ErrorReadingCIPEDS")]
     [InlineData("module with connection manager", null)]
-    public void Job11_refusals_warn_and_give_no_description(string stCase, string stMessageId)
+    public void refusals_warn_and_give_no_description(string stCase, string stMessageId)
     {
         string stPath = stCase == "chassis" ? Host.Variant("valve.eds", t => t + "\n[Modular]\n        Width = 4;\n")
             : stCase == "module" ? Host.Variant("valve.eds", t => t.Substring(0, t.IndexOf("[Connection Manager]")) + Modular)
@@ -91,7 +91,7 @@ public class CIPImporterTests
     }
 
     [Fact]
-    public void Job12_reimport_as_the_host_does()
+    public void reimport_as_the_host_does()
     {
         string stPath = Host.Sample("valve.eds");
         ImportResult r = Host.Import(stPath);
