@@ -42,7 +42,6 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             IBuilderSlotAdapter slotAdapter;
             IBuilderStringRef builderStringRef;
             IBuilderParameter builderParameter;
-            IBuilderParameterSection builderChannelSection;
             uint uiMappingIndex;
             uint uiMappingSubIndex;
             uint uiObjectLength;
@@ -125,11 +124,11 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             {
                 builderFileRefEds = builder.AddFileRef(null, "local", "EDSFile", edsFile.GetFileName());
             }
-            IBuilderFileRef imageSmall;
-            IBuilderFileRef imageLarge;
-            SetDeviceIcons(builder, stStreamName, edsFile, bSafety, out imageSmall, out imageLarge);
+            IBuilderFileRef filerefImage;
+            IBuilderFileRef filerefIcon;
+            SetDeviceIcons(builder, stStreamName, edsFile, bSafety, out filerefImage, out filerefIcon);
 
-            IBuilderDeviceInfo builderDeviceInfo = builder.CreateDeviceInfo(builderStringRefProductName, builderStringRefProductDesc, builderStringRefVendor, strOrdernumber, imageSmall, imageLarge);
+            IBuilderDeviceInfo builderDeviceInfo = builder.CreateDeviceInfo(builderStringRefProductName, builderStringRefProductDesc, builderStringRefVendor, strOrdernumber, filerefImage, filerefIcon);
 
             // add file references
             builderDeviceInfo.AddFileRef(CANOpenConstants.FILEKEY_COMMON_EDS, builderFileRefEds);
@@ -139,8 +138,8 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                 IBuilderDeviceInfo2 builderDeviceInfo2 = builderDeviceInfo as IBuilderDeviceInfo2;
                 if (builderDeviceInfo2 != null)
                 {
-                    IBuilderStringRef builderStringRefLanguageUI = builder.AddStringRef(null, "CANopenDCFCategory", "Device configuration files (DCF)");
-                    builderDeviceInfo2.AddSubCategory(builderStringRefLanguageUI, "CANopenDCF");
+                    IBuilderStringRef builderStringRefCategory = builder.AddStringRef(null, "CANopenDCFCategory", "Device configuration files (DCF)");
+                    builderDeviceInfo2.AddSubCategory(builderStringRefCategory, "CANopenDCF");
                 }
             }
 
@@ -806,7 +805,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             _psPDOs = AddParameterSection(builder, builderConnector, null, "PDOs", "PDOs");
 
             //Granularity
-            strValue = Convert.ToString((int)edsFile.GetGranularity(), 10);
+            strValue = Convert.ToString(edsFile.GetGranularity(), 10);
             AddParameter(builder, 3, _psPDOs, strValue, CANOpenConstants.CAN_RANGETYPE_GRANULARITY, null, "Granularity", "Granularity", !CANOpenConstants.Download, !CANOpenConstants.Functional, EdsFiles.AccessType.Constant);
 
             // RX PDOs
@@ -983,10 +982,10 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                     // communication object number in hex, e.g. 0x1600 gives "automappdo1400". Any
                     // tool section with value "1" makes the mapping configurable.
                     string strAutoMappPDO = @"automappdo" + (iIndex - 512).ToString("x");
-                    IniSectionEntry msAlternativTextID = section.GetSectionEntry(strAutoMappPDO);
-                        if (msAlternativTextID != null)
+                    IniSectionEntry automapEntry = section.GetSectionEntry(strAutoMappPDO);
+                        if (automapEntry != null)
                     {
-                            if(msAlternativTextID.GetValue() == "1")
+                            if(automapEntry.GetValue() == "1")
                     {
                         bIsMappingConfigurable = true;
                             }
@@ -1185,14 +1184,14 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                 strValue = edsFile.GetValue(iTPDOIndex, 0x00);
                                 // GetBase strips the prefix from strValue by reference and returns
                                 // 10 or 16. Any other result falls back to the counted subindices.
-                                int iTransmissionType = CanEdsFile.GetBase(ref strValue);
+                                int iBase = CanEdsFile.GetBase(ref strValue);
                                 int iTPDOSubNumber = 0;
 
-                                switch (iTransmissionType)
+                                switch (iBase)
                                 {
                                     case 16:
                                     case 10:
-                                        iTPDOSubNumber = Convert.ToInt32(strValue, iTransmissionType);
+                                        iTPDOSubNumber = Convert.ToInt32(strValue, iBase);
                                         break;
                                     default:
                                         iTPDOSubNumber = edsFile.GetSubNumber(iTPDOIndex, true);
@@ -1326,7 +1325,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                 } //foreach
             }
 
-            strValue = Convert.ToString((int)edsFile.GetNrOfTXPDO(), 10);
+            strValue = Convert.ToString(edsFile.GetNrOfTXPDO(), 10);
             builderParameter = AddParameter(builder, 5, _psTxPDOs, strValue, "std:UINT", null, "NrOfTXPDO", "NrOfSupportedTXPDOs", !CANOpenConstants.Download, !CANOpenConstants.Functional, EdsFiles.AccessType.Constant);
 
 
@@ -1345,10 +1344,10 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                     {
                         // The key is built as for RxPDOs: 0x1A00 gives "automappdo1800".
                         string strAutoMappPDO = @"automappdo" + (iIndex - 512).ToString("x");
-                        IniSectionEntry msAlternativTextID = section.GetSectionEntry(strAutoMappPDO);
-                        if (msAlternativTextID != null)
+                        IniSectionEntry automapEntry = section.GetSectionEntry(strAutoMappPDO);
+                        if (automapEntry != null)
                         {
-                            if (msAlternativTextID.GetValue() == "1")
+                            if (automapEntry.GetValue() == "1")
                             {
                                 bIsMappingConfigurable = true;
                             }
@@ -1506,11 +1505,11 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                     // in microseconds.
                     if (uiSDOTimeout > 0)
                     {
-                        IBuilderStringRef timeout = builder.AddStringRef(null, "unit_us", "us");
+                        IBuilderStringRef builderStringRefUnit = builder.AddStringRef(null, "unit_us", "us");
 
                         IBuilderParameter builderparameterSDOTimeout = AddParameter(builder, 17, sdoSection, uiSDOTimeout.ToString(), "std:UDINT", null, "SDO_Timeout", CANOpenConstants.CAN_PARAMETER_SDOTIMEOUT, true, false, EdsFiles.AccessType.ReadWriteConfigurationManager);
 
-                        builderparameterSDOTimeout.SetUnit(timeout);
+                        builderparameterSDOTimeout.SetUnit(builderStringRefUnit);
 
                         // do not download if it has the default value 1sec.
                         builderparameterSDOTimeout.SetAttributeDownload(uiSDOTimeout == 1000000 ? false : true);

@@ -23,7 +23,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             // Matches any extension, so the description file itself is found too and is skipped in
             // the loop below.
             var SearchPattern     = edsFile.GetFileNameWithoutSuffix() + ".*";
-            var AssociatedFileIds = Directory.EnumerateFiles(Path.GetDirectoryName(stStreamName), SearchPattern, SearchOption.TopDirectoryOnly);
+            var AssociatedFiles = Directory.EnumerateFiles(Path.GetDirectoryName(stStreamName), SearchPattern, SearchOption.TopDirectoryOnly);
 
             // A safety device always gets the built-in safety symbol, and any .ico beside the file
             // is then ignored.
@@ -38,26 +38,26 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                 { }
             }
 
-            foreach(var AssociatedFileId in AssociatedFileIds)
+            foreach(var AssociatedFile in AssociatedFiles)
             {
-                var FileExtension = Path.GetExtension(AssociatedFileId);
+                var FileExtension = Path.GetExtension(AssociatedFile);
 
                 if(FileExtension.ToUpperInvariant().Equals(".EDS") || FileExtension.ToUpperInvariant().Equals(".DCF"))
                 {
                     continue;
                 }
-                else if(Helper.IsImage(AssociatedFileId))
+                else if(Helper.IsImage(AssociatedFile))
                 {
                     if(FileExtension.ToUpperInvariant().Equals(".ICO"))
                     {
                         if(bSafety == false)
                         {
-                           filerefIcon = ((IBuilder)builder).AddFileRef(null, "local", CANOpenConstants.FILEID_DEVICEICON, Path.GetFileName(AssociatedFileId));
+                           filerefIcon = builder.AddFileRef(null, "local", CANOpenConstants.FILEID_DEVICEICON, Path.GetFileName(AssociatedFile));
                         }
                     }
                     else if(filerefImage == null)
                     {
-                        filerefImage = ((IBuilder)builder).AddFileRef(null, "local", CANOpenConstants.FILEID_DEVICEIMAGE, Path.GetFileName(AssociatedFileId));
+                        filerefImage = builder.AddFileRef(null, "local", CANOpenConstants.FILEID_DEVICEIMAGE, Path.GetFileName(AssociatedFile));
                     }
                 }
 
