@@ -304,7 +304,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                         break;
 
                     default:
-                        ConverterMessage cvm1 = new ConverterMessage(DeviceDescriptionMessageSeverity.Warning, GenericStrings.UnkownCIPDeviceClass, string.Empty);
+                        ConverterMessage cvm1 = new ConverterMessage(DeviceDescriptionMessageSeverity.Warning, GenericStrings.UnknownCIPDeviceClass, string.Empty);
                         _lConverterMessage.Add(cvm1);
                         CurrentEDSType = EDSType.UNKNOWN;
                         break;
@@ -419,19 +419,19 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             }
             // The component names of this bitfield are the element names set on the Keying
             // parameter further down, so both places must change together.
-            IBuilderBitfieldType enumKeying = _builder.AddBitfieldType("Keying", PREFIX_STD_BYTE);
+            IBuilderBitfieldType bitfieldKeying = _builder.AddBitfieldType("Keying", PREFIX_STD_BYTE);
             IBuilderStringRef refCheckDeviceType = _builder.AddStringRef(null, "CheckDeviceType", "Check Device Type");
-            enumKeying.AddComponent("CheckDeviceType", PREFIX_STD_BOOL, null, refCheckDeviceType);
+            bitfieldKeying.AddComponent("CheckDeviceType", PREFIX_STD_BOOL, null, refCheckDeviceType);
             IBuilderStringRef refCheckVendorCode = _builder.AddStringRef(null, "CheckVendorCode", "Check Vendor Code");
-            enumKeying.AddComponent("CheckVendorCode", PREFIX_STD_BOOL, null, refCheckVendorCode);
+            bitfieldKeying.AddComponent("CheckVendorCode", PREFIX_STD_BOOL, null, refCheckVendorCode);
             IBuilderStringRef refCheckProductCode = _builder.AddStringRef(null, "CheckProductCode", "Check Product Code");
-            enumKeying.AddComponent("CheckProductCode", PREFIX_STD_BOOL, null, refCheckProductCode);
+            bitfieldKeying.AddComponent("CheckProductCode", PREFIX_STD_BOOL, null, refCheckProductCode);
             IBuilderStringRef refCheckMajorRevision = _builder.AddStringRef(null, "CheckMajorRevision", "Check Major Revision");
-            enumKeying.AddComponent("CheckMajorRevision", PREFIX_STD_BOOL, null, refCheckMajorRevision);
+            bitfieldKeying.AddComponent("CheckMajorRevision", PREFIX_STD_BOOL, null, refCheckMajorRevision);
             IBuilderStringRef refCheckMinorRevision = _builder.AddStringRef(null, "CheckMinorRevision", "Check Minor Revision");
-            enumKeying.AddComponent("CheckMinorRevision", PREFIX_STD_BOOL, null, refCheckMinorRevision);
-            IBuilderStringRef refCompatibiltyBit = _builder.AddStringRef(null, "CompatibilityBit", "Compatibility Bit");
-            enumKeying.AddComponent("CompatibilityBit", PREFIX_STD_BOOL, null, refCompatibiltyBit);
+            bitfieldKeying.AddComponent("CheckMinorRevision", PREFIX_STD_BOOL, null, refCheckMinorRevision);
+            IBuilderStringRef refCompatibilityBit = _builder.AddStringRef(null, "CompatibilityBit", "Compatibility Bit");
+            bitfieldKeying.AddComponent("CompatibilityBit", PREFIX_STD_BOOL, null, refCompatibilityBit);
 
             // Connection struct types depend on the network. Any other type gets neither set.
             if (dev.eType == EDSType.ETHERNETIP)
@@ -465,10 +465,10 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             IBuilderValueType varPathSize = _builder.CreateValueType(PREFIX_STD_WORD);
             varPathSize.SetDefaultValue("0");
             structParam.AddComponent("PathSize", PREFIX_STD_WORD, varPathSize, refPathSize);
-            IBuilderStringRef refAbortIfEror = _builder.AddStringRef("en-en", CIP_PREFX_PARAMETER_ABORTIFERROR, ETHERNETIP_NAME_ABORTIFERROR);
-            IBuilderValueType varAboftIfError = _builder.CreateValueType(PREFIX_STD_BOOL);
-            varAboftIfError.SetDefaultValue("FALSE");
-            structParam.AddComponent("AbortIfError", PREFIX_STD_BOOL, varAboftIfError, refAbortIfEror);
+            IBuilderStringRef refAbortIfError = _builder.AddStringRef("en-en", CIP_PREFX_PARAMETER_ABORTIFERROR, ETHERNETIP_NAME_ABORTIFERROR);
+            IBuilderValueType varAbortIfError = _builder.CreateValueType(PREFIX_STD_BOOL);
+            varAbortIfError.SetDefaultValue("FALSE");
+            structParam.AddComponent("AbortIfError", PREFIX_STD_BOOL, varAbortIfError, refAbortIfError);
             IBuilderStringRef refJumpToLine = _builder.AddStringRef("en-en", CIP_PREFX_PARAMETER_JUMPTOLINE, ETHERNETIP_NAME_JUMPTOLINE);
             IBuilderValueType varJumpToLine = _builder.CreateValueType(PREFIX_STD_BOOL);
             varJumpToLine.SetDefaultValue("FALSE");
@@ -536,10 +536,10 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             IBuilderValueType varScalefactor = _builder.CreateValueType(PREFIX_STD_UDINT);
             varScalefactor.SetDefaultValue("0");
             structParamN.AddComponent("ScalingMultiplier", PREFIX_STD_UDINT, varScalefactor, refScalefactor);
-            IBuilderStringRef refScaledevisor = _builder.AddStringRef("en-en", CIP_PREFX_PARAMN_SCALING_DIVISOR, "ScalingDivisor");
-            IBuilderValueType varScaledevisor = _builder.CreateValueType(PREFIX_STD_UDINT);
-            varScaledevisor.SetDefaultValue("0");
-            structParamN.AddComponent("ScalingDivisor", PREFIX_STD_UDINT, varScaledevisor, refScaledevisor);
+            IBuilderStringRef refScaleDivisor = _builder.AddStringRef("en-en", CIP_PREFX_PARAMN_SCALING_DIVISOR, "ScalingDivisor");
+            IBuilderValueType varScaleDivisor = _builder.CreateValueType(PREFIX_STD_UDINT);
+            varScaleDivisor.SetDefaultValue("0");
+            structParamN.AddComponent("ScalingDivisor", PREFIX_STD_UDINT, varScaleDivisor, refScaleDivisor);
             IBuilderStringRef refScalebase = _builder.AddStringRef("en-en", CIP_PREFX_PARAMN_SCALING_BASE, "ScalingBase");
             IBuilderValueType varScalebase = _builder.CreateValueType(PREFIX_STD_UDINT);
             varScalebase.SetDefaultValue("0");
@@ -580,12 +580,12 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             string stTypeDescription = string.Empty;
             if (dev.eType == EDSType.ETHERNETIP)
             {
-                devIdent = _builder.CreateDeviceIdentification(101, dev.GetDeviceIdString(), description);
+                devIdent = _builder.CreateDeviceIdentification(CIPConstants.ETHERNETIPTARGET_TYPE, dev.GetDeviceIdString(), description);
                 stTypeDescription = "EtherNet/IP Target imported from EDS File: ";
             }
             else if(dev.eType == EDSType.DEVICENET)
             {
-                devIdent = _builder.CreateDeviceIdentification(49, dev.GetDeviceIdString(), description);
+                devIdent = _builder.CreateDeviceIdentification(CIPConstants.DEVICENETTARGET_TYPE, dev.GetDeviceIdString(), description);
                 stTypeDescription = "DeviceNet Target imported from EDS File: ";
             }
             else
@@ -632,17 +632,17 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                 // give a 7-byte buffer with only 6 bytes written.
                 byte[] localBuffer = new byte[dev.stIconContents.Length * 6 / 8];
                 int localCount = 0;
-                int localBits = 0;
+                int localChars = 0;
                 string localValue = string.Empty;
                 byte[] singleCharArray = new byte[1];
                 string alphabet = @"ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/";
-                foreach (char of in dev.stIconContents)
+                foreach (char ch in dev.stIconContents)
                 {
                     // A character that is not in the alphabet, such as '=' padding, gives IndexOf
                     // -1. The unchecked cast turns that into 255, so the character contributes six
                     // 1 bits instead of failing. BitArray index 0 is the least significant bit of
                     // the byte.
-                    singleCharArray[0] = (byte)alphabet.IndexOf(of);
+                    singleCharArray[0] = (byte)alphabet.IndexOf(ch);
                     BitArray decBits = new BitArray(singleCharArray);
                     // Appends bits 5 down to 0, most significant first, as '0' or '1' digits,
                     // since Convert.ToUInt16(bool) yields 0 or 1. Bits 6 and 7 of the index are 0
@@ -655,8 +655,8 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                     // binary digits, which are cut into three 8-digit groups and parsed in base 2.
                     // For example, indices 0, 0, 0, 1 give "000000000000000000000001" and the
                     // bytes 0, 0, 1.
-                    localBits++;
-                    if (localBits == 4)
+                    localChars++;
+                    if (localChars == 4)
                     {
                         for (int i = 0; i < 3; i++)
                         {
@@ -664,20 +664,20 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                             localCount++;
                         }
                         localValue = string.Empty;
-                        localBits = 0;
+                        localChars = 0;
                     }
                 }
                 try
                 {
                     using (MemoryStream ms = new MemoryStream(localBuffer))
                     {
-                        Bitmap orignalBmp = new Bitmap(ms);
-                        Bitmap bmp = new Bitmap(orignalBmp.Width, orignalBmp.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-                        for (int i = 0; i < orignalBmp.Width; i++)
+                        Bitmap originalBmp = new Bitmap(ms);
+                        Bitmap bmp = new Bitmap(originalBmp.Width, originalBmp.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                        for (int i = 0; i < originalBmp.Width; i++)
                         {
-                            for (int j = 0; j < orignalBmp.Height; j++)
+                            for (int j = 0; j < originalBmp.Height; j++)
                             {
-                                Color c = orignalBmp.GetPixel(i, j);
+                                Color c = originalBmp.GetPixel(i, j);
                                 // Pixels of pure magenta (R 255, G 0, B 255, any alpha) are
                                 // replaced with Color.Transparent (alpha 0), and every
                                 // other pixel is copied as is. The copy is always 32bpp ARGB,
@@ -718,7 +718,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                 _liTemporaryFiles.Add(dev.stIconFile);
                                 try
                                 {
-                                    stream = (AuthFileStream)AuthFile.Open(dev.stIconFile, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
+                                    stream = AuthFile.Open(dev.stIconFile, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
                                     stream.Write(rawBytes, 0, (int)msi.Length);
                                 }
                                 finally
@@ -727,7 +727,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                 }
                             }
                         }
-                        orignalBmp.Dispose();
+                        originalBmp.Dispose();
                         bmp.Dispose();
 
                         // refDeviceIcon is always null at this point, because the file-based icon
@@ -811,106 +811,106 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                 {
                     // The connector type (101 or 49) equals the device identification type set
                     // above.
-                    connector = (IBuilderConnector7)((IBuilderAddConnector)deviceTree).AddConnector(101, INTERFACE_COMMON_ETHERNETIP_SCANNER, slotAdapter);
+                    connector = (IBuilderConnector7)deviceTree.AddConnector(CIPConstants.ETHERNETIPTARGET_TYPE, INTERFACE_COMMON_ETHERNETIP_SCANNER, slotAdapter);
                     IBuilderStringRef refEthernetIPConnector = _builder.AddStringRef("en-en", "EtherNetIP", "EtherNet/IP");
-                    ((IBuilderConnector)connector).SetInterfaceName(refEthernetIPConnector);
+                    connector.SetInterfaceName(refEthernetIPConnector);
                 }
                 else if (dev.eType == EDSType.DEVICENET)
                 {
-                    connector = (IBuilderConnector7)((IBuilderAddConnector)deviceTree).AddConnector(49, INTERFACE_COMMON_DEVICENET, slotAdapter);
+                    connector = (IBuilderConnector7)deviceTree.AddConnector(CIPConstants.DEVICENETTARGET_TYPE, INTERFACE_COMMON_DEVICENET, slotAdapter);
                     IBuilderStringRef refDeviceNetConnector = _builder.AddStringRef("en-en", "DeviceNet", "DeviceNet");
-                    ((IBuilderConnector)connector).SetInterfaceName(refDeviceNetConnector);
+                    connector.SetInterfaceName(refDeviceNetConnector);
                 }
-                ((IBuilderConnector)connector).SetConnectorRole(ConnectorRole.Child);
-                ((IBuilderConnector)connector).SetExplicit(false);
-                ((IBuilderConnector)connector).SetHostPath(-1);
-                ((IBuilderConnector)connector).SetConnectorId(0);
-                IBuilderExtendedDriverInfo3 driverInfo = (IBuilderExtendedDriverInfo3)((IBuilderSetExtendedDriverInfo)connector).SetExtendedDriverInfo(false);
+                connector.SetConnectorRole(ConnectorRole.Child);
+                connector.SetExplicit(false);
+                connector.SetHostPath(-1);
+                connector.SetConnectorId(0);
+                connector.SetExtendedDriverInfo(false);
             }
 
             // create dummy parameter
             if (!dev.Modular.IsChassis)
             {
-                IBuilderStringRef refParam1 = _builder.AddStringRef("en-en", "Dummy1", "Dummy Parameter");
-                IBuilderValueType varParam1 = _builder.CreateValueType(PREFIX_STD_XWORD);
-                varParam1.SetDefaultValue("0");
+                IBuilderStringRef refDummy = _builder.AddStringRef("en-en", "Dummy1", "Dummy Parameter");
+                IBuilderValueType varParam = _builder.CreateValueType(PREFIX_STD_XWORD);
+                varParam.SetDefaultValue("0");
                 // Parameter ids 1, 80 and 81 sit directly on the connector, outside the parameter
                 // sections. 80 is marked as the first diagnosis entry and 81 as its acknowledge,
                 // and none of the three is accessible offline.
-                IBuilderParameter2 newParam1 = (IBuilderParameter2)((IBuilderAddParameter)connector).AddParameter(1, PREFIX_STD_XWORD, refParam1, varParam1);
-                newParam1.SetAttributeOfflineAccess(AccessRight.None);
-                newParam1.SetAttributeDownload(true);
-                newParam1.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam1).SetDescription(refParam1);
+                IBuilderParameter paramDummy = connector.AddParameter(CIPConstants.ETHERNETIP_DUMMY, PREFIX_STD_XWORD, refDummy, varParam);
+                paramDummy.SetAttributeOfflineAccess(AccessRight.None);
+                paramDummy.SetAttributeDownload(true);
+                paramDummy.SetAttributeFunctional(false);
+                paramDummy.SetDescription(refDummy);
 
-                IBuilderStringRef refParam2 = _builder.AddStringRef("en-en", "DiagString", "Diag String:");
-                varParam1 = _builder.CreateValueType(PREFIX_STD_STRING255);
-                varParam1.SetDefaultValue("");
-                IBuilderParameter2 newParam2 = (IBuilderParameter2)((IBuilderAddParameter)connector).AddParameter(80, PREFIX_STD_STRING255, refParam2, varParam1);
-                newParam2.SetAttributeOfflineAccess(AccessRight.None);
-                newParam2.SetAttributeOnlineAccess(AccessRight.ReadOnly);
-                newParam2.SetAttributeDownload(true);
-                newParam2.SetAttributeFunctional(false);
-                ((IBuilderAddCustomType)newParam2).AddCustomType("");
-                newParam2.SetAttributeDiag(DiagType.DiagMessage);
+                IBuilderStringRef refDiagString = _builder.AddStringRef("en-en", "DiagString", "Diag String:");
+                varParam = _builder.CreateValueType(PREFIX_STD_STRING255);
+                varParam.SetDefaultValue("");
+                IBuilderParameter2 paramDiagString = (IBuilderParameter2)connector.AddParameter(CIPConstants.ETHERNETIP_DIAGSTRING, PREFIX_STD_STRING255, refDiagString, varParam);
+                paramDiagString.SetAttributeOfflineAccess(AccessRight.None);
+                paramDiagString.SetAttributeOnlineAccess(AccessRight.ReadOnly);
+                paramDiagString.SetAttributeDownload(true);
+                paramDiagString.SetAttributeFunctional(false);
+                paramDiagString.AddCustomType("");
+                paramDiagString.SetAttributeDiag(DiagType.DiagMessage);
 
-                IBuilderStringRef refParam3 = _builder.AddStringRef(null, "DiagAck", "Diag Acknowledge");
-                varParam1 = _builder.CreateValueType(PREFIX_STD_BOOL);
-                varParam1.SetDefaultValue("FALSE");
-                IBuilderParameter2 newParam3 = (IBuilderParameter2)((IBuilderAddParameter)connector).AddParameter(81, PREFIX_STD_BOOL, refParam3, varParam1);
-                newParam3.SetAttributeOfflineAccess(AccessRight.None);
-                newParam3.SetAttributeOnlineAccess(AccessRight.None);
-                newParam3.SetAttributeDownload(true);
-                newParam3.SetAttributeFunctional(false);
-                ((IBuilderAddCustomType)newParam3).AddCustomType("");
-                newParam3.SetAttributeDiag(DiagType.DiagAck);
-                ((IBuilderSetDescription)newParam3).SetDescription(refParam3);
+                IBuilderStringRef refDiagAck = _builder.AddStringRef(null, "DiagAck", "Diag Acknowledge");
+                varParam = _builder.CreateValueType(PREFIX_STD_BOOL);
+                varParam.SetDefaultValue("FALSE");
+                IBuilderParameter2 paramDiagAck = (IBuilderParameter2)connector.AddParameter(CIPConstants.ETHERNETIP_DIAGACK, PREFIX_STD_BOOL, refDiagAck, varParam);
+                paramDiagAck.SetAttributeOfflineAccess(AccessRight.None);
+                paramDiagAck.SetAttributeOnlineAccess(AccessRight.None);
+                paramDiagAck.SetAttributeDownload(true);
+                paramDiagAck.SetAttributeFunctional(false);
+                paramDiagAck.AddCustomType("");
+                paramDiagAck.SetAttributeDiag(DiagType.DiagAck);
+                paramDiagAck.SetDescription(refDiagAck);
             }
 
             if (!dev.Modular.IsChassis)
             {
                 IBuilderStringRef refParamsection = _builder.AddStringRef("en-en", "DeviceParameters", "Generic Device Parameters");
-                IBuilderParameterSection paramSection = ((IBuilderAddParameter)connector).AddParameterSection(refParamsection);
-                IBuilderStringRef refParam;
-                IBuilderStringRef refParam1;
-                IBuilderStringRef refParam2;
-                IBuilderStringRef refParam3;
-                IBuilderStringRef refParam4;
-                IBuilderStringRef refParam5;
-                IBuilderStringRef refParam6;
-                IBuilderStringRef refParam7;
-                IBuilderStringRef refParam8;
-                IBuilderStringRef refParam9;
-                IBuilderStringRef refParam10;
-                IBuilderStringRef refParam11;
-                IBuilderStringRef refParam12;
-                IBuilderStringRef refParam13;
+                IBuilderParameterSection paramSection = connector.AddParameterSection(refParamsection);
+                IBuilderStringRef refKeying;
+                IBuilderStringRef refVendorName;
+                IBuilderStringRef refVendorCode;
+                IBuilderStringRef refProductType;
+                IBuilderStringRef refProductCode;
+                IBuilderStringRef refMajorRevision;
+                IBuilderStringRef refMinorRevision;
+                IBuilderStringRef refBootP;
+                IBuilderStringRef refStoreIP;
+                IBuilderStringRef refFillbytes;
+                IBuilderStringRef refNumberOfConnections;
+                IBuilderStringRef refParameterSection;
+                IBuilderStringRef refConnections;
+                IBuilderStringRef refNumberOfParameters;
 
                 if (dev.eType == EDSType.ETHERNETIP)
                 {
-                    IBuilderStringRef refParam10b = _builder.AddStringRef("en-en", "IPAddress", "IP address of Target");
-                    String vt10 = "std:ARRAY[0..3] OF BYTE";
-                    IBuilderValueType valParam10b = _builder.CreateValueType(vt10);
-                    valParam10b.SetDefaultValue("[192,168,0,2]");
+                    IBuilderStringRef refIPAddress = _builder.AddStringRef("en-en", "IPAddress", "IP address of Target");
+                    String stAddressType = "std:ARRAY[0..3] OF BYTE";
+                    IBuilderValueType valAddress = _builder.CreateValueType(stAddressType);
+                    valAddress.SetDefaultValue("[192,168,0,2]");
                     // Ids in the generic section are 0x100 and 0x101 for the EtherNet/IP
                     // addresses, 0x100 and 0x105 to 0x107 for DeviceNet, 0x200 to 0x206 for
                     // identity and keying, and 0x220 to 0x222 for the flags. Id 0x100 therefore
                     // means the IP address on EtherNet/IP and the MAC address on DeviceNet.
-                    IBuilderParameter newParam10b = ((IBuilderAddParameter)paramSection).AddParameter(0x100, vt10, refParam10b, valParam10b);
-                    newParam10b.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                    newParam10b.SetAttributeDownload(true);
-                    newParam10b.SetAttributeFunctional(false);
-                    ((IBuilderSetDescription)newParam10b).SetDescription(refParam10b);
+                    IBuilderParameter paramIPAddress = paramSection.AddParameter(CIPConstants.ETHERNETIP_IPADDRESS, stAddressType, refIPAddress, valAddress);
+                    paramIPAddress.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                    paramIPAddress.SetAttributeDownload(true);
+                    paramIPAddress.SetAttributeFunctional(false);
+                    paramIPAddress.SetDescription(refIPAddress);
 
-                    IBuilderStringRef refParam11b = _builder.AddStringRef("en-en", "MACAddress", "MAC address of Target");
-                    vt10 = "std:ARRAY[0..5] OF BYTE";
-                    valParam10b = _builder.CreateValueType(vt10);
-                    valParam10b.SetDefaultValue("[00,00,00,00,00,00]");
-                    IBuilderParameter newParam11b = ((IBuilderAddParameter)paramSection).AddParameter(0x101, vt10, refParam11b, valParam10b);
-                    newParam11b.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                    newParam11b.SetAttributeDownload(true);
-                    newParam11b.SetAttributeFunctional(false);
-                    ((IBuilderSetDescription)newParam11b).SetDescription(refParam11b);
+                    IBuilderStringRef refMACAddress = _builder.AddStringRef("en-en", "MACAddress", "MAC address of Target");
+                    stAddressType = "std:ARRAY[0..5] OF BYTE";
+                    valAddress = _builder.CreateValueType(stAddressType);
+                    valAddress.SetDefaultValue("[00,00,00,00,00,00]");
+                    IBuilderParameter paramMACAddress = paramSection.AddParameter(CIPConstants.ETHERNETIP_MACADDRESS, stAddressType, refMACAddress, valAddress);
+                    paramMACAddress.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                    paramMACAddress.SetAttributeDownload(true);
+                    paramMACAddress.SetAttributeFunctional(false);
+                    paramMACAddress.SetDescription(refMACAddress);
                 }
                 else if (dev.eType == EDSType.DEVICENET)
                 {
@@ -918,170 +918,168 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                     // default of 1.
                     _builder.AddRangeType("RangeAddress", PREFIX_STD_USINT, "0", "63", "0");
 
-                    IBuilderStringRef refParam11b = _builder.AddStringRef("en-en", "MACAddress", "MAC Address");
-                    IBuilderValueType valParam11b = _builder.CreateValueType("RangeAddress");
-                    valParam11b.SetDefaultValue("1");
-                    IBuilderParameter newParam11b = ((IBuilderAddParameter)paramSection).AddParameter(0x100, "RangeAddress", refParam11b, valParam11b);
-                    newParam11b.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                    newParam11b.SetAttributeDownload(true);
-                    newParam11b.SetAttributeFunctional(false);
-                    ((IBuilderSetDescription)newParam11b).SetDescription(refParam11b);
+                    IBuilderStringRef refMACAddress = _builder.AddStringRef("en-en", "MACAddress", "MAC Address");
+                    IBuilderValueType valMACAddress = _builder.CreateValueType("RangeAddress");
+                    valMACAddress.SetDefaultValue("1");
+                    IBuilderParameter paramMACAddress = paramSection.AddParameter(CIPConstants.DEVICENET_NODEADDRESS, "RangeAddress", refMACAddress, valMACAddress);
+                    paramMACAddress.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                    paramMACAddress.SetAttributeDownload(true);
+                    paramMACAddress.SetAttributeFunctional(false);
+                    paramMACAddress.SetDescription(refMACAddress);
 
-                    IBuilderStringRef refParam12b = _builder.AddStringRef("en-en", "UCMM_Support", "UCMM Support");
-                    IBuilderValueType valParam12 = _builder.CreateValueType(PREFIX_STD_BOOL);  
-                    valParam12.SetDefaultValue("TRUE");
-                    IBuilderParameter newParam12b = ((IBuilderAddParameter)paramSection).AddParameter(0x105, PREFIX_STD_BOOL, refParam12b, valParam12);
-                    newParam12b.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                    newParam12b.SetAttributeDownload(true);
-                    newParam12b.SetAttributeFunctional(false);
-                    ((IBuilderSetDescription)newParam12b).SetDescription(refParam12b);
+                    IBuilderStringRef refUCMMSupport = _builder.AddStringRef("en-en", "UCMM_Support", "UCMM Support");
+                    IBuilderValueType valUCMMSupport = _builder.CreateValueType(PREFIX_STD_BOOL);  
+                    valUCMMSupport.SetDefaultValue("TRUE");
+                    IBuilderParameter paramUCMMSupport = paramSection.AddParameter(CIPConstants.DEVICENET_UCMM_SUPPORT, PREFIX_STD_BOOL, refUCMMSupport, valUCMMSupport);
+                    paramUCMMSupport.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                    paramUCMMSupport.SetAttributeDownload(true);
+                    paramUCMMSupport.SetAttributeFunctional(false);
+                    paramUCMMSupport.SetDescription(refUCMMSupport);
 
-                    IBuilderStringRef refParam14 = _builder.AddStringRef("en-en", "UCMM_MessageGroup", "UCMM Message Group");
-                    IBuilderValueType valParam14 = _builder.CreateValueType(PREFIX_STD_BYTE);
-                    valParam14.SetDefaultValue("3");
-                    IBuilderParameter newParam14 = ((IBuilderAddParameter)paramSection).AddParameter(0x106, PREFIX_STD_BYTE, refParam14, valParam14);
-                    newParam14.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                    newParam14.SetAttributeDownload(true);
-                    newParam14.SetAttributeFunctional(false);
-                    ((IBuilderSetDescription)newParam14).SetDescription(refParam14);
+                    IBuilderStringRef refUCMMGroup = _builder.AddStringRef("en-en", "UCMM_MessageGroup", "UCMM Message Group");
+                    IBuilderValueType valUCMMGroup = _builder.CreateValueType(PREFIX_STD_BYTE);
+                    valUCMMGroup.SetDefaultValue("3");
+                    IBuilderParameter paramUCMMGroup = paramSection.AddParameter(CIPConstants.DEVICENET_UCMM_GROUP, PREFIX_STD_BYTE, refUCMMGroup, valUCMMGroup);
+                    paramUCMMGroup.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                    paramUCMMGroup.SetAttributeDownload(true);
+                    paramUCMMGroup.SetAttributeFunctional(false);
+                    paramUCMMGroup.SetDescription(refUCMMGroup);
 
-                    IBuilderStringRef refParam15 = _builder.AddStringRef("en-en", "Fragmentation_Timeout", "Fragmentation Timeout (ms)");
-                    IBuilderValueType valParam15 = _builder.CreateValueType(PREFIX_STD_WORD);
-                    valParam15.SetDefaultValue("1600");
-                    IBuilderParameter newParam15 = ((IBuilderAddParameter)paramSection).AddParameter(0x107, PREFIX_STD_WORD, refParam15, valParam15);
-                    newParam15.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                    newParam15.SetAttributeDownload(true);
-                    newParam15.SetAttributeFunctional(false);
-                    ((IBuilderSetDescription)newParam15).SetDescription(refParam15);
+                    IBuilderStringRef refFragTimeout = _builder.AddStringRef("en-en", "Fragmentation_Timeout", "Fragmentation Timeout (ms)");
+                    IBuilderValueType valFragTimeout = _builder.CreateValueType(PREFIX_STD_WORD);
+                    valFragTimeout.SetDefaultValue("1600");
+                    IBuilderParameter paramFragTimeout = paramSection.AddParameter(CIPConstants.DEVICENET_FRAG_TIMEOUT, PREFIX_STD_WORD, refFragTimeout, valFragTimeout);
+                    paramFragTimeout.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                    paramFragTimeout.SetAttributeDownload(true);
+                    paramFragTimeout.SetAttributeFunctional(false);
+                    paramFragTimeout.SetDescription(refFragTimeout);
                 }
 
-                refParam1 = _builder.AddStringRef("en-en", "Keying", "Keying");
-                IBuilderValueType valParam1 = _builder.CreateValueType("Keying");
-                valParam1.AddElementValue("CheckDeviceType", "TRUE");
-                valParam1.AddElementValue("CheckVendorCode", "TRUE");
-                valParam1.AddElementValue("CheckProductCode", "TRUE");
-                valParam1.AddElementValue("CheckMajorRevision", "TRUE");
-                valParam1.AddElementValue("CheckMinorRevision", "TRUE");
-                valParam1.AddElementValue("CompatibilityBit", "FALSE");
+                refKeying = _builder.AddStringRef("en-en", "Keying", "Keying");
+                IBuilderValueType valKeying = _builder.CreateValueType("Keying");
+                valKeying.AddElementValue("CheckDeviceType", "TRUE");
+                valKeying.AddElementValue("CheckVendorCode", "TRUE");
+                valKeying.AddElementValue("CheckProductCode", "TRUE");
+                valKeying.AddElementValue("CheckMajorRevision", "TRUE");
+                valKeying.AddElementValue("CheckMinorRevision", "TRUE");
+                valKeying.AddElementValue("CompatibilityBit", "FALSE");
                 // All five identity checks default to TRUE and CompatibilityBit to FALSE. The
                 // value is editable offline and read-only online.
-                IBuilderParameter2 newParam1 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x205, "Keying", refParam1, valParam1);
-                newParam1.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                newParam1.SetAttributeOnlineAccess(AccessRight.ReadOnly);
-                newParam1.SetAttributeDownload(true);
-                newParam1.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam1).SetDescription(refParam1);
+                IBuilderParameter paramKeying = paramSection.AddParameter(CIPConstants.ETHERNETIP_KEYING, "Keying", refKeying, valKeying);
+                paramKeying.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                paramKeying.SetAttributeOnlineAccess(AccessRight.ReadOnly);
+                paramKeying.SetAttributeDownload(true);
+                paramKeying.SetAttributeFunctional(false);
+                paramKeying.SetDescription(refKeying);
 
-                refParam2 = _builder.AddStringRef("en-en", "VendorName", "Vendor Name");
-                IBuilderValueType valParam2 = _builder.CreateValueType(PREFIX_STD_STRING);
+                refVendorName = _builder.AddStringRef("en-en", "VendorName", "Vendor Name");
+                IBuilderValueType valVendorName = _builder.CreateValueType(PREFIX_STD_STRING);
                 // The vendor name is wrapped in single quotes so that it forms a STRING literal.
-                valParam2.SetDefaultValue("'" + dev.stVendName + "'");
-                IBuilderParameter2 newParam2 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x206, PREFIX_STD_STRING, refParam2, valParam2);
-                newParam2.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                newParam2.SetAttributeDownload(true);
-                newParam2.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam2).SetDescription(refParam2);
+                valVendorName.SetDefaultValue("'" + dev.stVendName + "'");
+                IBuilderParameter paramVendorName = paramSection.AddParameter(CIPConstants.ETHERNETIP_VENDORNAME, PREFIX_STD_STRING, refVendorName, valVendorName);
+                paramVendorName.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                paramVendorName.SetAttributeDownload(true);
+                paramVendorName.SetAttributeFunctional(false);
+                paramVendorName.SetDescription(refVendorName);
 
-                refParam3 = _builder.AddStringRef("en-en", "VendorCode", "Vendor Code");
-                IBuilderValueType valParam3 = _builder.CreateValueType(PREFIX_STD_DWORD);
+                refVendorCode = _builder.AddStringRef("en-en", "VendorCode", "Vendor Code");
+                IBuilderValueType valVendorCode = _builder.CreateValueType(PREFIX_STD_DWORD);
                 // Identity defaults are written in decimal, e.g. a vendor code of 0x1A becomes
                 // "26".
-                valParam3.SetDefaultValue(dev.uiVendCode.ToString());
-                IBuilderParameter2 newParam3 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x200, PREFIX_STD_DWORD, refParam3, valParam3);
-                newParam3.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                newParam3.SetAttributeDownload(true);
-                newParam3.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam3).SetDescription(refParam3);
+                valVendorCode.SetDefaultValue(dev.uiVendCode.ToString());
+                IBuilderParameter paramVendorCode = paramSection.AddParameter(CIPConstants.ETHERNETIP_VENDCODE, PREFIX_STD_DWORD, refVendorCode, valVendorCode);
+                paramVendorCode.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                paramVendorCode.SetAttributeDownload(true);
+                paramVendorCode.SetAttributeFunctional(false);
+                paramVendorCode.SetDescription(refVendorCode);
 
-                refParam4 = _builder.AddStringRef("en-en", "ProductType", "Product Type");
-                IBuilderValueType valParam4 = _builder.CreateValueType(PREFIX_STD_DWORD);
-                valParam4.SetDefaultValue(dev.uiProdType.ToString());
-                IBuilderParameter2 newParam4 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x201, PREFIX_STD_DWORD, refParam4, valParam4);
-                newParam4.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                newParam4.SetAttributeDownload(true);
-                newParam4.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam4).SetDescription(refParam4);
+                refProductType = _builder.AddStringRef("en-en", "ProductType", "Product Type");
+                IBuilderValueType valProductType = _builder.CreateValueType(PREFIX_STD_DWORD);
+                valProductType.SetDefaultValue(dev.uiProdType.ToString());
+                IBuilderParameter paramProductType = paramSection.AddParameter(CIPConstants.ETHERNETIP_PRODTYPE, PREFIX_STD_DWORD, refProductType, valProductType);
+                paramProductType.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                paramProductType.SetAttributeDownload(true);
+                paramProductType.SetAttributeFunctional(false);
+                paramProductType.SetDescription(refProductType);
 
-                refParam5 = _builder.AddStringRef("en-en", "ProductCode", "Product Code");
-                IBuilderValueType valParam5 = _builder.CreateValueType(PREFIX_STD_DWORD);
-                valParam5.SetDefaultValue(dev.uiProdCode.ToString());
-                IBuilderParameter2 newParam5 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x202, PREFIX_STD_DWORD, refParam5, valParam5);
-                newParam5.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                newParam5.SetAttributeDownload(true);
-                newParam5.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam5).SetDescription(refParam5);
+                refProductCode = _builder.AddStringRef("en-en", "ProductCode", "Product Code");
+                IBuilderValueType valProductCode = _builder.CreateValueType(PREFIX_STD_DWORD);
+                valProductCode.SetDefaultValue(dev.uiProdCode.ToString());
+                IBuilderParameter paramProductCode = paramSection.AddParameter(CIPConstants.ETHERNETIP_PRODCODE, PREFIX_STD_DWORD, refProductCode, valProductCode);
+                paramProductCode.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                paramProductCode.SetAttributeDownload(true);
+                paramProductCode.SetAttributeFunctional(false);
+                paramProductCode.SetDescription(refProductCode);
 
-                refParam6 = _builder.AddStringRef("en-en", "MajorRevision", "Major Revision");
-                IBuilderValueType valParam6 = _builder.CreateValueType(PREFIX_STD_DWORD);
-                valParam6.SetDefaultValue(dev.uiMajRev.ToString());
-                IBuilderParameter2 newParam6 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x203, PREFIX_STD_DWORD, refParam6, valParam6);
-                newParam6.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                newParam6.SetAttributeDownload(true);
-                newParam6.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam6).SetDescription(refParam6);
+                refMajorRevision = _builder.AddStringRef("en-en", "MajorRevision", "Major Revision");
+                IBuilderValueType valMajorRevision = _builder.CreateValueType(PREFIX_STD_DWORD);
+                valMajorRevision.SetDefaultValue(dev.uiMajRev.ToString());
+                IBuilderParameter paramMajorRevision = paramSection.AddParameter(CIPConstants.ETHERNETIP_MAJREV, PREFIX_STD_DWORD, refMajorRevision, valMajorRevision);
+                paramMajorRevision.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                paramMajorRevision.SetAttributeDownload(true);
+                paramMajorRevision.SetAttributeFunctional(false);
+                paramMajorRevision.SetDescription(refMajorRevision);
 
-                refParam7 = _builder.AddStringRef("en-en", "MinorRevision", "Minor Revision");
-                IBuilderValueType valParam7 = _builder.CreateValueType(PREFIX_STD_DWORD);
-                valParam7.SetDefaultValue(dev.uiMinRev.ToString());
-                IBuilderParameter2 newParam7 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x204, PREFIX_STD_DWORD, refParam7, valParam7);
-                newParam7.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                newParam7.SetAttributeDownload(true);
-                newParam7.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam7).SetDescription(refParam7);
+                refMinorRevision = _builder.AddStringRef("en-en", "MinorRevision", "Minor Revision");
+                IBuilderValueType valMinorRevision = _builder.CreateValueType(PREFIX_STD_DWORD);
+                valMinorRevision.SetDefaultValue(dev.uiMinRev.ToString());
+                IBuilderParameter paramMinorRevision = paramSection.AddParameter(CIPConstants.ETHERNETIP_MINREV, PREFIX_STD_DWORD, refMinorRevision, valMinorRevision);
+                paramMinorRevision.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                paramMinorRevision.SetAttributeDownload(true);
+                paramMinorRevision.SetAttributeFunctional(false);
+                paramMinorRevision.SetDescription(refMinorRevision);
 
-                refParam8 = _builder.AddStringRef("en-en", "BootP", "BootP");
-                IBuilderValueType valParam8 = _builder.CreateValueType(PREFIX_STD_BOOL);
-                valParam8.SetDefaultValue("FALSE");
-                IBuilderParameter2 newParam8 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x220, PREFIX_STD_BOOL, refParam8, valParam8);
-                newParam8.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                newParam8.SetAttributeDownload(true);
-                newParam8.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam8).SetDescription(refParam8);
+                refBootP = _builder.AddStringRef("en-en", "BootP", "BootP");
+                IBuilderValueType valBootP = _builder.CreateValueType(PREFIX_STD_BOOL);
+                valBootP.SetDefaultValue("FALSE");
+                IBuilderParameter paramBootP = paramSection.AddParameter(CIPConstants.ETHERNETIP_BOOTP, PREFIX_STD_BOOL, refBootP, valBootP);
+                paramBootP.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                paramBootP.SetAttributeDownload(true);
+                paramBootP.SetAttributeFunctional(false);
+                paramBootP.SetDescription(refBootP);
 
-                refParam9 = _builder.AddStringRef("en-en", "StoreIP", "StoreIP");
-                IBuilderValueType valParam9 = _builder.CreateValueType(PREFIX_STD_BOOL);
-                valParam9.SetDefaultValue("FALSE");
-                IBuilderParameter2 newParam9 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x221, PREFIX_STD_BOOL, refParam9, valParam9);
-                newParam9.SetAttributeOfflineAccess(AccessRight.ReadWrite);
-                newParam9.SetAttributeDownload(true);
-                newParam9.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam9).SetDescription(refParam9);
+                refStoreIP = _builder.AddStringRef("en-en", "StoreIP", "StoreIP");
+                IBuilderValueType valStoreIP = _builder.CreateValueType(PREFIX_STD_BOOL);
+                valStoreIP.SetDefaultValue("FALSE");
+                IBuilderParameter paramStoreIP = paramSection.AddParameter(CIPConstants.ETHERNETIP_STOREIP, PREFIX_STD_BOOL, refStoreIP, valStoreIP);
+                paramStoreIP.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                paramStoreIP.SetAttributeDownload(true);
+                paramStoreIP.SetAttributeFunctional(false);
+                paramStoreIP.SetDescription(refStoreIP);
 
-                refParam10 = _builder.AddStringRef("en-en", "Fillbytes", "Fillbytes");
-                IBuilderValueType valParam10 = _builder.CreateValueType(PREFIX_STD_BOOL);
-                valParam10.SetDefaultValue("FALSE");
-                IBuilderParameter2 newParam10 = (IBuilderParameter2)((IBuilderAddParameter)paramSection).AddParameter(0x222, PREFIX_STD_BOOL, refParam10, valParam10);
-                newParam10.SetAttributeOfflineAccess(AccessRight.ReadWrite);
+                refFillbytes = _builder.AddStringRef("en-en", "Fillbytes", "Fillbytes");
+                IBuilderValueType valFillbytes = _builder.CreateValueType(PREFIX_STD_BOOL);
+                valFillbytes.SetDefaultValue("FALSE");
+                IBuilderParameter paramFillbytes = paramSection.AddParameter(CIPConstants.ETHERNETIP_FILLBYTES, PREFIX_STD_BOOL, refFillbytes, valFillbytes);
+                paramFillbytes.SetAttributeOfflineAccess(AccessRight.ReadWrite);
                 // Unlike the other generic parameters, Fillbytes is not downloaded.
-                newParam10.SetAttributeDownload(false);
-                newParam10.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam10).SetDescription(refParam10);
+                paramFillbytes.SetAttributeDownload(false);
+                paramFillbytes.SetAttributeFunctional(false);
+                paramFillbytes.SetDescription(refFillbytes);
 
-                // refParam13 first names this section and is reassigned below for the parameter
-                // count.
-                refParam13 = _builder.AddStringRef("en-en", "Connections", "Device connections");
-                IBuilderParameterSection paramSection1 = ((IBuilderAddParameter)connector).AddParameterSection(refParam13);
-                refParam11 = _builder.AddStringRef("en-en", "NumberOfConnections", "Number of Connections");
-                IBuilderValueType valParam11 = _builder.CreateValueType(PREFIX_STD_DWORD);
-                valParam11.SetDefaultValue("0");
+                refConnections = _builder.AddStringRef("en-en", "Connections", "Device connections");
+                IBuilderParameterSection paramSectionConnections = connector.AddParameterSection(refConnections);
+                refNumberOfConnections = _builder.AddStringRef("en-en", "NumberOfConnections", "Number of Connections");
+                IBuilderValueType valNumberOfConnections = _builder.CreateValueType(PREFIX_STD_DWORD);
+                valNumberOfConnections.SetDefaultValue("0");
                 // Both counters start at 0 and are read-only offline. 0x10000000 heads the
                 // connections section and 0x20000000 the device parameters section.
-                IBuilderParameter2 newParam11 = (IBuilderParameter2)((IBuilderAddParameter)paramSection1).AddParameter(0x10000000, PREFIX_STD_DWORD, refParam11, valParam11);
-                newParam11.SetAttributeOfflineAccess(AccessRight.ReadOnly);
-                newParam11.SetAttributeDownload(true);
-                newParam11.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam11).SetDescription(refParam11);
+                IBuilderParameter paramNumberOfConnections = paramSectionConnections.AddParameter(CIPConstants.ETHERNETIP_NUMBEROFCONNECTIONS, PREFIX_STD_DWORD, refNumberOfConnections, valNumberOfConnections);
+                paramNumberOfConnections.SetAttributeOfflineAccess(AccessRight.ReadOnly);
+                paramNumberOfConnections.SetAttributeDownload(true);
+                paramNumberOfConnections.SetAttributeFunctional(false);
+                paramNumberOfConnections.SetDescription(refNumberOfConnections);
 
-                refParam12 = _builder.AddStringRef("en-en", "ParameterSection", "Device parameters");
-                IBuilderParameterSection paramSection2 = ((IBuilderAddParameter)connector).AddParameterSection(refParam12);
-                refParam13 = _builder.AddStringRef("en-en", "NumberOfParameters", "Number of Parameters");
-                IBuilderValueType valParam13 = _builder.CreateValueType(PREFIX_STD_DWORD);
-                valParam13.SetDefaultValue("0");
-                IBuilderParameter2 newParam13 = (IBuilderParameter2)((IBuilderAddParameter)paramSection2).AddParameter(0x20000000, PREFIX_STD_DWORD, refParam13, valParam13);
-                newParam13.SetAttributeOfflineAccess(AccessRight.ReadOnly);
-                newParam13.SetAttributeDownload(true);
-                newParam13.SetAttributeFunctional(false);
-                ((IBuilderSetDescription)newParam13).SetDescription(refParam13);
+                refParameterSection = _builder.AddStringRef("en-en", "ParameterSection", "Device parameters");
+                IBuilderParameterSection paramSectionParameters = connector.AddParameterSection(refParameterSection);
+                refNumberOfParameters = _builder.AddStringRef("en-en", "NumberOfParameters", "Number of Parameters");
+                IBuilderValueType valNumberOfParameters = _builder.CreateValueType(PREFIX_STD_DWORD);
+                valNumberOfParameters.SetDefaultValue("0");
+                IBuilderParameter paramNumberOfParameters = paramSectionParameters.AddParameter(CIPConstants.ETHERNETIP_NUMBEROFPARAMETERS, PREFIX_STD_DWORD, refNumberOfParameters, valNumberOfParameters);
+                paramNumberOfParameters.SetAttributeOfflineAccess(AccessRight.ReadOnly);
+                paramNumberOfParameters.SetAttributeDownload(true);
+                paramNumberOfParameters.SetAttributeFunctional(false);
+                paramNumberOfParameters.SetDescription(refNumberOfParameters);
             }
 
             // The EDS file is referenced by name only, under the key
@@ -1099,10 +1097,10 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             IBuilderStructType structEthernetIPConnection = _builder.AddStructType("StructEthernetIPConnection");
             IBuilderStringRef refMicroSecond = _builder.AddStringRef("en-en", "unit_us", "µs");
 
-            IBuilderStringRef refId0 = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_CONNECTIONNUMBER, ETHERNETIP_NAME_CONNECTIONNUMBER);
-            IBuilderValueType varId = _builder.CreateValueType(PREFIX_STD_WORD);
-            varId.SetDefaultValue("0");
-            structEthernetIPConnection.AddComponent("ConnectionNumber", PREFIX_STD_WORD, varId, refId0);
+            IBuilderStringRef refConnectionNumber = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_CONNECTIONNUMBER, ETHERNETIP_NAME_CONNECTIONNUMBER);
+            IBuilderValueType varConnectionNumber = _builder.CreateValueType(PREFIX_STD_WORD);
+            varConnectionNumber.SetDefaultValue("0");
+            structEthernetIPConnection.AddComponent("ConnectionNumber", PREFIX_STD_WORD, varConnectionNumber, refConnectionNumber);
             IBuilderStringRef refRPI = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_RPI, ETHERNETIP_NAME_RPI);
             IBuilderValueType varRPI = _builder.CreateValueType(PREFIX_STD_DWORD);
             varRPI.SetDefaultValue("100");
@@ -1115,26 +1113,26 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             IBuilderValueType varAT = _builder.CreateValueType(PREFIX_STD_BYTE);
             varAT.SetDefaultValue("0");
             structEthernetIPConnection.AddComponent("ApplicationType", PREFIX_STD_BYTE, varAT, refAT);
-            IBuilderStringRef refRPIOT = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_OTCONNECTIONPARAMS, ETHERNETIP_NAME_OTCONNECTIONPARAMS);
-            IBuilderValueType varRPIOT = _builder.CreateValueType(PREFIX_STD_WORD);
-            varRPIOT.SetDefaultValue("18432");
-            structEthernetIPConnection.AddComponent("OTConnectionParams", PREFIX_STD_WORD, varRPIOT, refRPIOT);
-            IBuilderStringRef refRPITO = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_TOCONNECTIONPARAMS, ETHERNETIP_NAME_TOCONNECTIONPARAMS);
-            IBuilderValueType varRPITO = _builder.CreateValueType(PREFIX_STD_WORD);
-            varRPITO.SetDefaultValue("18432");
-            structEthernetIPConnection.AddComponent("TOConnectionParams", PREFIX_STD_WORD, varRPITO, refRPITO);
+            IBuilderStringRef refOTConnectionParams = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_OTCONNECTIONPARAMS, ETHERNETIP_NAME_OTCONNECTIONPARAMS);
+            IBuilderValueType varOTConnectionParams = _builder.CreateValueType(PREFIX_STD_WORD);
+            varOTConnectionParams.SetDefaultValue("18432");
+            structEthernetIPConnection.AddComponent("OTConnectionParams", PREFIX_STD_WORD, varOTConnectionParams, refOTConnectionParams);
+            IBuilderStringRef refTOConnectionParams = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_TOCONNECTIONPARAMS, ETHERNETIP_NAME_TOCONNECTIONPARAMS);
+            IBuilderValueType varTOConnectionParams = _builder.CreateValueType(PREFIX_STD_WORD);
+            varTOConnectionParams.SetDefaultValue("18432");
+            structEthernetIPConnection.AddComponent("TOConnectionParams", PREFIX_STD_WORD, varTOConnectionParams, refTOConnectionParams);
             IBuilderStringRef refTransportType = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_TRANSPORTTYPE, ETHERNETIP_NAME_TRANSPORTTYPE);
             IBuilderValueType varTransportType = _builder.CreateValueType(PREFIX_STD_BYTE);
             varTransportType.SetDefaultValue("1");
             structEthernetIPConnection.AddComponent("TransportType", PREFIX_STD_BYTE, varTransportType, refTransportType);
-            IBuilderStringRef refRPIMinScanner = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_TRANSMISSIONINHIBITSCANNER, ETHERNETIP_NAME_TRANSMISSIONINHIBITSCANNER);
-            IBuilderValueType varRPIMinScanner = _builder.CreateValueType(PREFIX_STD_DWORD);
-            varRPIMinScanner.SetDefaultValue("0");
-            structEthernetIPConnection.AddComponent("TransmissionInhibitTimeScanner", PREFIX_STD_DWORD, varRPIMinScanner, refRPIMinScanner).SetUnit(refMicroSecond);
-            IBuilderStringRef refDummy1 = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_DUMMY, ETHERNETIP_NAME_DUMMY);
-            IBuilderValueType varDummy1 = _builder.CreateValueType(PREFIX_STD_BYTE);
-            varDummy1.SetDefaultValue("0");
-            structEthernetIPConnection.AddComponent("Dummy", PREFIX_STD_BYTE, varDummy1, refDummy1);
+            IBuilderStringRef refInhibitTimeScanner = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_TRANSMISSIONINHIBITSCANNER, ETHERNETIP_NAME_TRANSMISSIONINHIBITSCANNER);
+            IBuilderValueType varInhibitTimeScanner = _builder.CreateValueType(PREFIX_STD_DWORD);
+            varInhibitTimeScanner.SetDefaultValue("0");
+            structEthernetIPConnection.AddComponent("TransmissionInhibitTimeScanner", PREFIX_STD_DWORD, varInhibitTimeScanner, refInhibitTimeScanner).SetUnit(refMicroSecond);
+            IBuilderStringRef refDummy = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_DUMMY, ETHERNETIP_NAME_DUMMY);
+            IBuilderValueType varDummy = _builder.CreateValueType(PREFIX_STD_BYTE);
+            varDummy.SetDefaultValue("0");
+            structEthernetIPConnection.AddComponent("Dummy", PREFIX_STD_BYTE, varDummy, refDummy);
             IBuilderStringRef refConnFlags = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_CONNECTIONFLAGS, ETHERNETIP_NAME_CONNECTIONFLAGS);
             IBuilderValueType varConnFlags = _builder.CreateValueType(PREFIX_STD_WORD);
             varConnFlags.SetDefaultValue("1024");
@@ -1151,18 +1149,18 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             IBuilderValueType varConfig2Size = _builder.CreateValueType(PREFIX_STD_DWORD);
             varConfig2Size.SetDefaultValue("0");
             structEthernetIPConnection.AddComponent("Config2Size", PREFIX_STD_WORD, varConfig2Size, refConfig2Size);
-            IBuilderStringRef refRPIMinTarget = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_TRANSMISSIONINHIBITTARGET, ETHERNETIP_NAME_TRANSMISSIONINHIBITTARGET);
-            IBuilderValueType varRPIMinTarget = _builder.CreateValueType(PREFIX_STD_DWORD);
-            varRPIMinTarget.SetDefaultValue("0");
-            structEthernetIPConnection.AddComponent("TransmissionInhibitTimeTarget", PREFIX_STD_DWORD, varRPIMinTarget, refRPIMinTarget).SetUnit(refMicroSecond);
-            IBuilderStringRef refRPILargeOT = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_LARGE_OTCONNECTIONPARAMS, ETHERNETIP_NAME_LARGE_OTCONNECTIONPARAMS);
-            IBuilderValueType varRPILargeOT = _builder.CreateValueType(PREFIX_STD_DWORD);
-            varRPILargeOT.SetDefaultValue("0");
-            structEthernetIPConnection.AddComponent("LargeOTConnectionParams", PREFIX_STD_DWORD, varRPILargeOT, refRPILargeOT);
-            IBuilderStringRef refRPILargeTO = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_LARGE_TOCONNECTIONPARAMS, ETHERNETIP_NAME_LARGE_TOCONNECTIONPARAMS);
-            IBuilderValueType varRPILargeTO = _builder.CreateValueType(PREFIX_STD_DWORD);
-            varRPILargeTO.SetDefaultValue("0");
-            structEthernetIPConnection.AddComponent("LargeTOConnectionParams", PREFIX_STD_DWORD, varRPILargeTO, refRPILargeTO);
+            IBuilderStringRef refInhibitTimeTarget = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_TRANSMISSIONINHIBITTARGET, ETHERNETIP_NAME_TRANSMISSIONINHIBITTARGET);
+            IBuilderValueType varInhibitTimeTarget = _builder.CreateValueType(PREFIX_STD_DWORD);
+            varInhibitTimeTarget.SetDefaultValue("0");
+            structEthernetIPConnection.AddComponent("TransmissionInhibitTimeTarget", PREFIX_STD_DWORD, varInhibitTimeTarget, refInhibitTimeTarget).SetUnit(refMicroSecond);
+            IBuilderStringRef refLargeOTConnectionParams = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_LARGE_OTCONNECTIONPARAMS, ETHERNETIP_NAME_LARGE_OTCONNECTIONPARAMS);
+            IBuilderValueType varLargeOTConnectionParams = _builder.CreateValueType(PREFIX_STD_DWORD);
+            varLargeOTConnectionParams.SetDefaultValue("0");
+            structEthernetIPConnection.AddComponent("LargeOTConnectionParams", PREFIX_STD_DWORD, varLargeOTConnectionParams, refLargeOTConnectionParams);
+            IBuilderStringRef refLargeTOConnectionParams = _builder.AddStringRef("en-en", ETHERNETIP_PREFX_PARAMETER_LARGE_TOCONNECTIONPARAMS, ETHERNETIP_NAME_LARGE_TOCONNECTIONPARAMS);
+            IBuilderValueType varLargeTOConnectionParams = _builder.CreateValueType(PREFIX_STD_DWORD);
+            varLargeTOConnectionParams.SetDefaultValue("0");
+            structEthernetIPConnection.AddComponent("LargeTOConnectionParams", PREFIX_STD_DWORD, varLargeTOConnectionParams, refLargeTOConnectionParams);
         }
 
         void CreateDeviceNetTypes()
@@ -1221,17 +1219,16 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             structDeviceNetConfigAssemblyInfo.AddComponent("ConfigPathSize", PREFIX_STD_UINT, varConfigPathSize, refConfigPathSize);
         }
 
-        private IBuilderFileRef BuildDeviceIcon(IBuilder _builder, String stFile)
+        private IBuilderFileRef BuildDeviceIcon(IBuilder builder, String stFile)
         {
             IBuilderFileRef refFile = null;
 
-            // A null or missing file gives null, so the caller can fall back to other sources. The
-            // parameter hides the field of the same name.
+            // A null or missing file gives null, so the caller can fall back to other sources.
             if (stFile != null && AuthFile.Exists(stFile))
             {
                 string type = FILEID_DEVICEICON;
                 string name = System.IO.Path.GetFileName(stFile);                
-                refFile = _builder.AddFileRef(string.Empty,"local",type, name);
+                refFile = builder.AddFileRef(string.Empty,"local",type, name);
             }
 
             return refFile;
@@ -1242,7 +1239,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
 
         public uint[] ResponsibleDeviceTypes
         {
-            get { return new uint[] { 49, 101 }; }
+            get { return new uint[] { CIPConstants.DEVICENETTARGET_TYPE, CIPConstants.ETHERNETIPTARGET_TYPE }; }
         }
 
         /// <summary>
@@ -1257,14 +1254,14 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             bool bRetValue = false;
             if (!Version.TryParse(devdesc.DeviceIdentification.Version, out version))
             {
-                if (devdesc.DeviceIdentification.Type == 49)
+                if (devdesc.DeviceIdentification.Type == CIPConstants.DEVICENETTARGET_TYPE)
                 {
                     if (PluginVersionInstalled < DeviceNetImportVersion)
                     {
                         bRetValue = true;
                     }
                 }
-                else if (devdesc.DeviceIdentification.Type == 101)
+                else if (devdesc.DeviceIdentification.Type == CIPConstants.ETHERNETIPTARGET_TYPE)
                 {
                     if (PluginVersionInstalled < EthernetIPImportVersion)
                     {
@@ -1291,11 +1288,11 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
         /// </summary>
         public Version GetImportPluginVersion(IDeviceDescription devdesc)
         {
-            if (devdesc.DeviceIdentification.Type == 49)
+            if (devdesc.DeviceIdentification.Type == CIPConstants.DEVICENETTARGET_TYPE)
             {
                 return DeviceNetImportVersion;
             }
-            else if (devdesc.DeviceIdentification.Type == 101)
+            else if (devdesc.DeviceIdentification.Type == CIPConstants.ETHERNETIPTARGET_TYPE)
             {
                 return EthernetIPImportVersion;
             }

@@ -82,9 +82,9 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
         }
 
         /// <summary>Warning: the EDS names no known device class.</summary>
-        public static string UnkownCIPDeviceClass
+        public static string UnknownCIPDeviceClass
         {
-            get { return Strings.GetString("UnkownCIPDeviceClass"); }
+            get { return Strings.GetString("UnknownCIPDeviceClass"); }
         }
 
         /// <summary>Warning: the EDS could not be read.</summary>

@@ -65,7 +65,7 @@ public class CIPImporterTests
     [InlineData("chassis", "EtherNetIPChassisNotSupported")]
     [InlineData("module", "EtherNetIPModularWithoutConnectionManager")]
     [InlineData("devicenet module", "DeviceNetModularNotSupported")]
-    [InlineData("controlnet", "UnkownCIPDeviceClass")]
+    [InlineData("controlnet", "UnknownCIPDeviceClass")]
     [InlineData("unreadable", "ErrorReadingCIPEDS")]
     [InlineData("module with connection manager", null)]
     public void refusals_warn_and_give_no_description(string stCase, string stMessageId)
