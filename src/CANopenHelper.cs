@@ -55,7 +55,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
         /// </summary>
         /// <param name="builder"></param>
         /// <returns></returns>
-        public static IBuilderFileRef BuildDeviceIcon(IBuilder builder, string stFile, bool bModule, bool bSaftey)
+        public static IBuilderFileRef BuildDeviceIcon(IBuilder builder, string stFile, bool bModule, bool bSafety)
         {
             IBuilderFileRef file = null;
             // A null path or a file that no longer exists yields no file reference, so the
@@ -65,7 +65,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                 string stDeviceFileId = CANOpenConstants.FILEID_DEVICEICON;
 
                 // The icon is always registered under the fixed device-icon id; bModule and
-                // bSaftey do not change it.
+                // bSafety do not change it.
                 file = builder.AddFileRef("", "local", stDeviceFileId, stFile);
             }
             return file;
@@ -220,7 +220,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             if (edsFile.bHasModules && edsFile.DCFHasModuleList())
             {
                 // Starts at 0, so a module in slot 0 is also treated as a repeat and skipped.
-                ushort stubModule = 0;
+                ushort previousSlot = 0;
                 List<ushort> moduleList = edsFile.DCFGetModuleList();
                 // Sorting puts duplicate slots next to each other, so comparing with the previous
                 // slot is enough to find repeats.
@@ -229,7 +229,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                 foreach (ushort slot in moduleList)
                 {
                     // skip multiple entries of same module in module lists (e.g. for SharedInputs and SharedOutputs)
-                    if (stubModule != slot)
+                    if (previousSlot != slot)
                     {
                         int nrFixedObjects = edsFile.GetNrOfFixedObjects(slot);
 
@@ -237,7 +237,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                         for (int k = 1; k <= nrFixedObjects; k++)
                         {
                             // Export all object values in the DCF list that deviate from the default value
-                            int iFixedIndex = edsFile.GetFixedObjectModule((int)slot, k);
+                            int iFixedIndex = edsFile.GetFixedObjectModule(slot, k);
                             // A fixed index of zero or below means no object, and it is skipped.
                             if (iFixedIndex > 0)
                             {
@@ -272,7 +272,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
 
                     // Set on every pass, so a repeat is only recognised when it directly follows
                     // the same slot.
-                    stubModule = slot;
+                    previousSlot = slot;
                 }
             }
             return list;
@@ -304,12 +304,12 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                     int iDataTypeIndex = edsFile.GetDataTypeIndex(iIndex, iSubIdx);
                     // The cases are CANopen data type indexes; integer and unsigned types are
                     // compared by numeric value, so "0x10" and "16" count as equal.
-                    switch (iDataTypeIndex)  // see CANEdsFile.h:13 etc
+                    switch (iDataTypeIndex)
                     {
-                        case 0x2:       // INTEGER8
-                        case 0x3:       // INTEGER16
-                        case 0x4:       // INTEGER32
-                        case 0x10:      // INTEGER24
+                        case (int)eEdsDataTypeIndex.INTEGER8:
+                        case (int)eEdsDataTypeIndex.INTEGER16:
+                        case (int)eEdsDataTypeIndex.INTEGER32:
+                        case (int)eEdsDataTypeIndex.INTEGER24:
                             {
                                 int iValue = edsFile.GetParameterIntValue(iIndex, iSubIdx, -1, false);
                                 int iDefaultValue = edsFile.GetDefaultIntValue(iIndex, iSubIdx, -1, false);
@@ -319,11 +319,11 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                 }
                             }
                             break;
-                        case 0x1:   // BOOLEAN
-                        case 0x5:   // UNSIGNED8
-                        case 0x6:   // UNSIGNED16
-                        case 0x7:   // UNSIGNED32
-                        case 0x16:  // UNSIGNED24
+                        case (int)eEdsDataTypeIndex.BOOLEAN:
+                        case (int)eEdsDataTypeIndex.UNSIGNED8:
+                        case (int)eEdsDataTypeIndex.UNSIGNED16:
+                        case (int)eEdsDataTypeIndex.UNSIGNED32:
+                        case (int)eEdsDataTypeIndex.UNSIGNED24:
                             {
                                 UInt32 iValue = edsFile.GetParameterUIntValue(iIndex, iSubIdx, -1, false);
                                 UInt32 iDefaultValue = edsFile.GetDefaultUIntValue(iIndex, iSubIdx, -1, false);
@@ -333,7 +333,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                                 }
                             }
                             break;
-                        case 0x8:       // REAL32
+                        case (int)eEdsDataTypeIndex.REAL32:
                             {
                                 // REAL32 is compared as text after trimming and making the decimal
                                 // comma a point, so "1,5" equals "1.5", but "1.50" still differs
@@ -352,8 +352,8 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                         case 0x9:       // VISIBLE_STRING
                         case 0xA:       // OCTET_STRING
                         case 0xB:       // UNICODE_STRING
-                        case 0xC:       // TIME_OF_DAY
-                        case 0xD:       // TIME_DIFFERENCE
+                        case (int)eEdsDataTypeIndex.TIME_OF_DAY:
+                        case (int)eEdsDataTypeIndex.TIME_DIFFERENCE:
                         case 0xE:       // DOMAIN_CAN
                         case 0xF:       // OWN_REPRESENTATION
                         // String, time, domain and unknown types are never exported once a default
