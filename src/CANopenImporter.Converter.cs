@@ -26,76 +26,76 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
         private static void CreateSafetyDatatypes(IBuilder7 builder)
         {
             // Direction enum on a BYTE base with values 0 = disabled, 1 = TX and 2 = RX.
-            IBuilderEnumType RsDoDirectionEnum = builder.AddEnumType(CANOpenConstants.CAN_ENUM_SRDO_DIRECTION, "std:BYTE");
-            IBuilderValueType2 DefaultValue4;
+            IBuilderEnumType SrdoDirectionEnum = builder.AddEnumType(CANOpenConstants.CAN_ENUM_SRDO_DIRECTION, "std:BYTE");
+            IBuilderValueType2 DefaultValue;
             IBuilderStringRef DefaultStringRef;
 
-            DefaultValue4 = builder.CreateValueType2("std:BYTE");
-            DefaultValue4.SetDefaultValue("16#00");
+            DefaultValue = builder.CreateValueType2("std:BYTE");
+            DefaultValue.SetDefaultValue("16#00");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_DISABLED, CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_DISABLED);
-            RsDoDirectionEnum.AddEnum(CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_DISABLED, DefaultValue4, DefaultStringRef);
+            SrdoDirectionEnum.AddEnum(CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_DISABLED, DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:BYTE");
-            DefaultValue4.SetDefaultValue("16#01");
+            DefaultValue = builder.CreateValueType2("std:BYTE");
+            DefaultValue.SetDefaultValue("16#01");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_TXSRDO, CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_TXSRDO);
-            RsDoDirectionEnum.AddEnum(CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_TXSRDO, DefaultValue4, DefaultStringRef);
+            SrdoDirectionEnum.AddEnum(CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_TXSRDO, DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:BYTE");
-            DefaultValue4.SetDefaultValue("16#02");
+            DefaultValue = builder.CreateValueType2("std:BYTE");
+            DefaultValue.SetDefaultValue("16#02");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_RXSRDO, CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_RXSRDO);
-            RsDoDirectionEnum.AddEnum(CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_RXSRDO, DefaultValue4, DefaultStringRef);
+            SrdoDirectionEnum.AddEnum(CANOpenConstants.CAN_ENUM_SRDO_DIRECTION_RXSRDO, DefaultValue, DefaultStringRef);
 
             // The struct components below get value types without a default value. Each string
             // reference uses the constant as both identifier and text.
             IBuilderStructType SRDOParam = builder.AddStructType(CANOpenConstants.CAN_STRUCT_SRDOPARAM);
             
-            DefaultValue4 = builder.CreateValueType2("std:DWORD");
+            DefaultValue = builder.CreateValueType2("std:DWORD");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOPARAM_COBID1, CANOpenConstants.CAN_STRUCT_SRDOPARAM_COBID1);
-            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_COBID1, "std:DWORD", DefaultValue4, DefaultStringRef);
+            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_COBID1, "std:DWORD", DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:DWORD");
+            DefaultValue = builder.CreateValueType2("std:DWORD");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOPARAM_COBID2, CANOpenConstants.CAN_STRUCT_SRDOPARAM_COBID2);
-            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_COBID2, "std:DWORD", DefaultValue4, DefaultStringRef);
+            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_COBID2, "std:DWORD", DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:UINT");
+            DefaultValue = builder.CreateValueType2("std:UINT");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOPARAM_REFRESHTIME, CANOpenConstants.CAN_STRUCT_SRDOPARAM_REFRESHTIME);
-            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_REFRESHTIME, "std:UINT", DefaultValue4, DefaultStringRef);
+            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_REFRESHTIME, "std:UINT", DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:UINT");
+            DefaultValue = builder.CreateValueType2("std:UINT");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOPARAM_SCT, CANOpenConstants.CAN_STRUCT_SRDOPARAM_SCT);
-            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_SCT, "std:UINT", DefaultValue4, DefaultStringRef);
+            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_SCT, "std:UINT", DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:BYTE");
+            DefaultValue = builder.CreateValueType2("std:BYTE");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOPARAM_SRVT, CANOpenConstants.CAN_STRUCT_SRDOPARAM_SRVT);
-            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_SRVT, "std:BYTE", DefaultValue4, DefaultStringRef);
+            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_SRVT, "std:BYTE", DefaultValue, DefaultStringRef);
 
             // This type refers to the enum added at the start of the method through the
             // "localTypes:" prefix, so the two names must stay in step.
-            DefaultValue4 = builder.CreateValueType2("localTypes:" + CANOpenConstants.CAN_ENUM_SRDO_DIRECTION);
+            DefaultValue = builder.CreateValueType2("localTypes:" + CANOpenConstants.CAN_ENUM_SRDO_DIRECTION);
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOPARAM_DIRECTION, CANOpenConstants.CAN_STRUCT_SRDOPARAM_DIRECTION);
-            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_DIRECTION, "localTypes:" + CANOpenConstants.CAN_ENUM_SRDO_DIRECTION, DefaultValue4, DefaultStringRef);
+            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_DIRECTION, "localTypes:" + CANOpenConstants.CAN_ENUM_SRDO_DIRECTION, DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:WORD");
+            DefaultValue = builder.CreateValueType2("std:WORD");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOPARAM_CRC, CANOpenConstants.CAN_STRUCT_SRDOPARAM_CRC);
-            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_CRC, "std:WORD", DefaultValue4, DefaultStringRef);
+            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_CRC, "std:WORD", DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:BYTE");
+            DefaultValue = builder.CreateValueType2("std:BYTE");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOPARAM_CRCSubIndex, CANOpenConstants.CAN_STRUCT_SRDOPARAM_CRCSubIndex);
-            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_CRCSubIndex, "std:BYTE", DefaultValue4, DefaultStringRef);
+            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_CRCSubIndex, "std:BYTE", DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:BYTE");
+            DefaultValue = builder.CreateValueType2("std:BYTE");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOPARAM_Length, CANOpenConstants.CAN_STRUCT_SRDOPARAM_Length);
-            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_Length, "std:BYTE", DefaultValue4, DefaultStringRef);
+            SRDOParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOPARAM_Length, "std:BYTE", DefaultValue, DefaultStringRef);
 
             IBuilderStructType SRDOInfoParam = builder.AddStructType(CANOpenConstants.CAN_STRUCT_SRDOINFOPARAM);
 
-            DefaultValue4 = builder.CreateValueType2("std:STRING");
+            DefaultValue = builder.CreateValueType2("std:STRING");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOINFOPARAM_COBID1FORMULA, CANOpenConstants.CAN_STRUCT_SRDOINFOPARAM_COBID1FORMULA);
-            SRDOInfoParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOINFOPARAM_COBID1FORMULA, "std:STRING", DefaultValue4, DefaultStringRef);
+            SRDOInfoParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOINFOPARAM_COBID1FORMULA, "std:STRING", DefaultValue, DefaultStringRef);
 
-            DefaultValue4 = builder.CreateValueType2("std:BOOL");
+            DefaultValue = builder.CreateValueType2("std:BOOL");
             DefaultStringRef = builder.AddStringRef(null, CANOpenConstants.CAN_STRUCT_SRDOINFOPARAM_IGNOREMISMATCH, CANOpenConstants.CAN_STRUCT_SRDOINFOPARAM_IGNOREMISMATCH);
-            SRDOInfoParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOINFOPARAM_IGNOREMISMATCH, "std:BOOL", DefaultValue4, DefaultStringRef);
+            SRDOInfoParam.AddComponent(CANOpenConstants.CAN_STRUCT_SRDOINFOPARAM_IGNOREMISMATCH, "std:BOOL", DefaultValue, DefaultStringRef);
         }
 
         private static void CreateSafetyConnector(IBuilder7 builder, IBuilderDevice2 device, CanEdsFile edsFile)
@@ -124,16 +124,16 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             DefaultValue = builder.CreateValueType2("std:BYTE");
             DefaultValue.SetDefaultValue("0");
             // The SRDO count starts at 0 and can only be read, offline and online.
-            IBuilderParameter parameter = Connector.AddParameter(CANOpenConstants.CAN_SAFETY_PARAMID_SRDOCOUNT, "std:BYTE", Name, DefaultValue);
-            parameter.SetAttributeOfflineAccess(AccessRight.Read);
-            parameter.SetAttributeOnlineAccess(AccessRight.Read);
+            IBuilderParameter srdoCountParameter = Connector.AddParameter(CANOpenConstants.CAN_SAFETY_PARAMID_SRDOCOUNT, "std:BYTE", Name, DefaultValue);
+            srdoCountParameter.SetAttributeOfflineAccess(AccessRight.Read);
+            srdoCountParameter.SetAttributeOnlineAccess(AccessRight.Read);
 
             Name = builder.AddStringRef(null, CANOpenConstants.CAN_SAFETY_INSTANCEPOINTER, CANOpenConstants.CAN_SAFETY_INSTANCEPOINTER);
             DefaultValue = builder.CreateValueType2("std:DWORD");
-            IBuilderParameter parameter2 = Connector.AddParameter(CANOpenConstants.CAN_SAFETY_PARAMID_INSTANCEPOINTER, "std:DWORD", Name, DefaultValue);
+            IBuilderParameter instancePointerParameter = Connector.AddParameter(CANOpenConstants.CAN_SAFETY_PARAMID_INSTANCEPOINTER, "std:DWORD", Name, DefaultValue);
             // The instance pointer gets no access right offline or online.
-            parameter2.SetAttributeOfflineAccess(AccessRight.None);
-            parameter2.SetAttributeOnlineAccess(AccessRight.None);
+            instancePointerParameter.SetAttributeOfflineAccess(AccessRight.None);
+            instancePointerParameter.SetAttributeOnlineAccess(AccessRight.None);
 
             // The supported-SRDO array parameter is added only when the file lists at least one
             // SRDO. With an empty list the bounds would be ARRAY[0..-1].
@@ -148,11 +148,11 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
                 String InitializationText = availableSRDOs.GetIECArrayInitialization(item => "16#" + item.ToString("X"));
                 IBuilderValueType2 srdonumberstype = builder.CreateValueType2(supportedsrdotype);
                 srdonumberstype.SetDefaultValue(InitializationText);
-                IBuilderParameter parameter1 = Connector.AddParameter(CANOpenConstants.CAN_SAFETY_PARAMID_SUPPORTED_SRDOS, supportedsrdotype, srdonumbersname, srdonumberstype);
-                parameter1.SetAttributeOnlineAccess(AccessRight.Read);
-                parameter1.SetAttributeOfflineAccess(AccessRight.Read);
+                IBuilderParameter supportedSrdosParameter = Connector.AddParameter(CANOpenConstants.CAN_SAFETY_PARAMID_SUPPORTED_SRDOS, supportedsrdotype, srdonumbersname, srdonumberstype);
+                supportedSrdosParameter.SetAttributeOnlineAccess(AccessRight.Read);
+                supportedSrdosParameter.SetAttributeOfflineAccess(AccessRight.Read);
                 // This parameter is read-only both offline and online, and it is not downloaded.
-                parameter1.SetAttributeDownload(false);
+                supportedSrdosParameter.SetAttributeDownload(false);
             }
 
             // Attaches the required safety library and the function block instance, together with

@@ -443,23 +443,23 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
             builderValueType = builder.CreateValueType2("std:STRING(255)");
             builderValueType.SetDefaultValue("");
             // 327936 is 0x50100 and the acknowledge parameter uses the next ID, 0x50101.
-            IBuilderParameter2 builderDiagParm1 = builderConnector.AddParameter(327936, "std:STRING(255)", builderStringRef, builderValueType) as IBuilderParameter2;
-            builderDiagParm1.SetAttributeOfflineAccess(AccessRight.Invisible);
-            builderDiagParm1.SetAttributeOnlineAccess(AccessRight.ReadOnly);
-            builderDiagParm1.SetAttributeDownload(true);
-            builderDiagParm1.SetAttributeFunctional(false);
-            builderDiagParm1.SetAttributeDiag(DiagType.DiagMessage);
+            IBuilderParameter2 builderDiagStringParameter = builderConnector.AddParameter(327936, "std:STRING(255)", builderStringRef, builderValueType) as IBuilderParameter2;
+            builderDiagStringParameter.SetAttributeOfflineAccess(AccessRight.Invisible);
+            builderDiagStringParameter.SetAttributeOnlineAccess(AccessRight.ReadOnly);
+            builderDiagStringParameter.SetAttributeDownload(true);
+            builderDiagStringParameter.SetAttributeFunctional(false);
+            builderDiagStringParameter.SetAttributeDiag(DiagType.DiagMessage);
 
             builderStringRef = builder.AddStringRef(null, "DiagAck", "Diag Acknowledge");
             builderValueType = builder.CreateValueType2("std:BOOL");
             builderValueType.SetDefaultValue("FALSE");
-            IBuilderParameter2 builderDiagParm2 = builderConnector.AddParameter(327937, "std:BOOL", builderStringRef, builderValueType) as IBuilderParameter2;
-            builderDiagParm2.SetAttributeOfflineAccess(AccessRight.Invisible);
-            builderDiagParm2.SetAttributeOnlineAccess(AccessRight.Invisible);
-            builderDiagParm2.SetAttributeDownload(true);
-            builderDiagParm2.SetAttributeFunctional(false);
-            builderDiagParm2.SetAttributeDiag(DiagType.DiagAck);
-            builderDiagParm2.SetDescription(builderStringRef);
+            IBuilderParameter2 builderDiagAckParameter = builderConnector.AddParameter(327937, "std:BOOL", builderStringRef, builderValueType) as IBuilderParameter2;
+            builderDiagAckParameter.SetAttributeOfflineAccess(AccessRight.Invisible);
+            builderDiagAckParameter.SetAttributeOnlineAccess(AccessRight.Invisible);
+            builderDiagAckParameter.SetAttributeDownload(true);
+            builderDiagAckParameter.SetAttributeFunctional(false);
+            builderDiagAckParameter.SetAttributeDiag(DiagType.DiagAck);
+            builderDiagAckParameter.SetDescription(builderStringRef);
 
             // CAN-Parameter
             _psCANparameter = AddParameterSection(builder, builderConnector, null, "CANParameter", "CAN-Parameter");
