@@ -7,7 +7,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
 {
   public partial class CANopenImporter : IDeviceDescriptionConverter3, IDeviceDescriptionConverter2, IDeviceDescriptionConverter, IDeviceDescriptionConverterMessages
   {
-    #region const CANOpenConstants.CAN_DATATYPES
+    #region Datatypes
 
     /// <summary>
     /// Create all needed CANopen Datatypes

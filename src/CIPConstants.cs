@@ -13,7 +13,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
 		public const string LANG_EN			= "en-en";
 		#endregion
 
-        #region DevicenNet Types
+        #region DeviceNet Types
         /// <summary>
         /// Device type codes: DeviceNet uses 47 to 49 and EthernetIP uses 100 to 102, so the two
         /// sets do not overlap.

@@ -1273,7 +1273,7 @@ namespace PELTELOR.ElreVia.EdsDeviceDescriptionConverter
         }
         #endregion
 
-        #region IDeviceDescriptionReImporter Members
+        #region IDeviceDescriptionConverter2 Members
 
         public void StartReImport()
         {
